@@ -1,0 +1,713 @@
+/*
+ * Runs the in-level heads-up display: it wires every button to one Click dispatcher and slides the
+ * settings rows and the inventory bar in and out with DOTween. Picking up an item saves it, flies
+ * a clone to the bag and then hands the name to gameSceneManager. Bag entries are clones of a
+ * template, each named after its item, so later deletion and selection can find them by name.
+ * Selecting an entry highlights it, reports it to gameSceneManager, and may open a detail panel
+ * chosen by the item name and GameManager.cur_level; those panels are tracked in the showOBJ
+ * fields so only one stays open.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Awake stores itself in the static instance, so only the last HUD to wake is reachable through
+/// HomeuiManager.instance.
+/// </summary>
+public class HomeuiManager : MonoBehaviour
+{
+    private Transform btn_help;
+    private Transform btn_home;
+    private Transform btn_dianzan;
+    private Transform btn_moreGame;
+    private Transform Gold;
+    private Transform itemRoot;
+    private Transform itemRootShow;
+    private Transform Magnifier;
+    private Transform itemClone;
+    private Transform addGoldRoot;
+    private Transform setting_btn;
+    private Transform root;
+    private Transform vedio_btn;
+    private Transform removeAD_btn;
+    private Transform root2;
+    private Transform voice_btn;
+    private Transform shouHui_btn;
+    private Transform huiquBtn;
+    /// <summary>
+    /// Global access point for other scripts, assigned in Awake.
+    /// </summary>
+    public static HomeuiManager instance;
+    /// <summary>
+    /// Number of entries in the bag; it sets the content height (94 per entry plus 10) and the
+    /// target of the pickup flight.
+    /// </summary>
+    public int itemCount;
+    private bool isShowSetting;
+    private float showTime;
+    /// <summary>
+    /// Detail panels opened for selected items, reused as slots across levels: showOBJ1 holds the
+    /// first event panel of whichever level is loaded.
+    /// </summary>
+    public GameObject showOBJ1;
+    public GameObject showOBJ2;
+    public GameObject showOBJ3;
+    public GameObject showOBJ4;
+    public GameObject showOBJ5;
+    public GameObject showOBJ6;
+    public GameObject showOBJ7;
+    public GameObject showOBJ8;
+    public GameObject showOBJ9;
+    public GameObject showOBJ10;
+    /// <summary>
+    /// Panel shown for any selected item whose name contains "zhi", whatever the level.
+    /// </summary>
+    public GameObject zhiOBJ;
+    /// <summary>
+    /// Bag toggle buttons assigned in the inspector, not found by path; their click events are
+    /// still registered in Awake, so both must be set before it runs.
+    /// </summary>
+    public Transform beibao;
+    public Transform openBeibao;
+		ArrayList DontDestoryInventoryItems = new ArrayList();
+    private void Awake()
+    {
+        HomeuiManager.instance = this;
+        this.isShowSetting = true;
+        this.itemCount = 0;
+        this.showTime = 0f;
+        // Paths are relative to this object; Find returns null for a missing path, and the
+        // AddOnEvent calls below then receive null.
+        this.root = base.transform.Find("mask/root");
+        this.root2 = base.transform.Find("mask/root2");
+        this.setting_btn = base.transform.Find("Button_setting");
+        this.btn_help = base.transform.Find("Button_help");
+        this.btn_home = base.transform.Find("mask/root/Button_home");
+        this.btn_dianzan = base.transform.Find("mask/root/Button_dianzan");
+        this.btn_moreGame = base.transform.Find("mask/root2/more_game");
+        this.Gold = base.transform.Find("mask/root/Button_Gold");
+        // Content object of the bag's ScrollRect; its parent.parent is the object that carries the
+        // ScrollRect component.
+        this.itemRoot = base.transform.Find("itemRoot/root/Viewport/root");
+        this.itemRootShow = base.transform.Find("itemRoot");
+        this.huiquBtn = itemRootShow.Find("huiqu");
+        // Template for bag entries; it is expected to have "daoju" (the icon) and "Image_jihuo"
+        // (the highlight) children.
+        this.itemClone = base.transform.Find("item");
+        this.addGoldRoot = base.transform.Find("mask/root/Button_Gold");
+        this.vedio_btn = base.transform.Find("Button_vedio/Button");
+        this.removeAD_btn = base.transform.Find("mask/root/Button_removeAD");
+        voice_btn = base.transform.Find("mask/root2/Button_voice");
+        shouHui_btn = base.transform.Find("mask/root/shouqi");
+        // Every button routes to Click, which tells them apart by comparing the clicked Transform
+        // with these fields.
+        NewEventInterface.AddOnEvent(this.shouHui_btn, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.btn_help, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.btn_home, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.btn_dianzan, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.btn_moreGame, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.addGoldRoot, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.setting_btn, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.vedio_btn, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.removeAD_btn, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.voice_btn, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.beibao, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.openBeibao, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(this.huiquBtn, new NewEventInterface.callBC(this.Click), "onClick");
+
+    }
+
+    /// <summary>
+    /// Slides the top row left to x -550 and the second row up to y 338; the settings button
+    /// returns only when the row tween is killed, which DOTween does on completion by default.
+    /// </summary>
+    private void hideSetting()
+    {
+        isShowSetting = false;
+        showTime = 0;
+        root.DOLocalMoveX(-550, 0.5f).OnKill(showBtn);
+        root2.DOLocalMoveY(338, 0.5f);
+    }
+
+    /// <summary>
+    /// Kill callback of the hide tween, so the settings button cannot be pressed while the rows are
+    /// still sliding out.
+    /// </summary>
+    void showBtn()
+    {
+        setting_btn.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Toggles the bag by its active state: an open bag slides to x 655 and is deactivated in
+    /// heid1, while a closed one is activated first, so the tween is visible, and slides to x 524.
+    /// </summary>
+    void showInventory()
+    {
+        if (itemRootShow.gameObject.activeSelf == true)
+        {
+            itemRootShow.DOLocalMoveX(655, 0.5f).OnKill(heid1);
+            // The close button is hidden at the start of the close slide so it cannot retrigger
+            // the toggle mid-animation.
+            huiquBtn.gameObject.SetActive(false);
+        }
+        else
+        {
+            itemRootShow.gameObject.SetActive(true);
+            beibao.gameObject.SetActive(false);
+            openBeibao.gameObject.SetActive(true);
+            itemRootShow.DOLocalMoveX(524, 0.5f).OnKill(show1);
+        }
+    }
+
+    /// <summary>
+    /// Runs when the closing slide ends and swaps the toggle buttons back to the closed state.
+    /// </summary>
+    void heid1()
+    {
+        itemRootShow.gameObject.SetActive(false);
+        beibao.gameObject.SetActive(true);
+        openBeibao.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Shows the close button only once the opening slide has finished.
+    /// </summary>
+    void show1()
+    {
+        huiquBtn.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Every registered button lands here; a click sound plays first, then exactly one branch runs
+    /// for the matching Transform.
+    /// </summary>
+    public void Click(Transform tr)
+    {
+        audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
+        if (tr == this.btn_help)
+        {
+            GameManager.GetInstance().reqHelp();
+        }
+        else if (tr == this.btn_home)
+        {
+            // Without an ad_script instance the home button does nothing, not even the level
+            // change.
+            if(ad_script.instance == null)
+            {
+                return;
+            }
+            ad_script.GetInstance().hiedBanner();
+            // The level is set before the loading scene is requested, presumably so the next scene
+            // can read it.
+            GameManager.cur_level = 122;
+            Application.LoadLevelAsync("loading");
+        }
+        else if (tr == this.btn_dianzan)
+        {
+            showTime = 0;
+            GameManager.GetInstance().goToPJ();
+        }
+        else if (tr == this.btn_moreGame)
+        {
+            GameManager.GetInstance().moGame();
+        }
+        else if (tr == removeAD_btn)
+        {
+            GameManager.BuyAD();
+        }
+        else if (tr == beibao || tr == huiquBtn || tr == openBeibao)
+        {
+            showInventory();
+        }
+        else if (tr == this.addGoldRoot)
+        {
+            showTime = 0;
+            PanelManager.GetInstance().LoadOther("Prefabs/public/ADPanel", this.transform);
+        }
+        else if (tr == voice_btn)
+        {
+            PanelManager.GetInstance().LoadOther("Prefabs/public/voicePanel", this.transform);
+        }
+        else if (tr == setting_btn)
+        {
+            setting_btn.gameObject.SetActive(false);
+            root.DOLocalMoveX(-35,0.5f);
+            root2.DOLocalMoveY(71, 0.5f);
+            isShowSetting = true;
+            showTime = 0;
+        }
+        else if (tr == this.vedio_btn)
+        {
+            PanelManager.GetInstance().LoadOther("Prefabs/public/ADPanel", this.transform);
+        }
+        else if (tr == shouHui_btn)
+        {
+            hideSetting();
+        }
+    }
+
+    /// <summary>
+    /// Adds a bag entry: the name goes into gameSceneManager's list first, then a template clone
+    /// gets the sprite at Resources "item/&lt;name&gt;", or the "default" sprite when that is
+    /// missing.
+    /// </summary>
+    public void initAddItem(string itemName)
+    {
+        gameSceneManager.instance.itemList.Add(itemName);
+        Transform transform = UnityEngine.Object.Instantiate<Transform>(this.itemClone);
+        transform.SetParent(this.itemRoot, false);
+        transform.gameObject.SetActive(true);
+        object obj = UnityEngine.Resources.Load("item/" + itemName, typeof(Sprite)) as Sprite;
+        if (obj == null)
+        {
+            print("没有找到资源,已经加载默认图标，请检查！！！" + itemName);
+            obj = (UnityEngine.Resources.Load("default", typeof(Sprite)) as Sprite);
+        }
+        itemCount++;
+        // The entry is named after the item so deleItem can Find it and selectItem can dispatch on
+        // the name.
+        transform.name = itemName;
+        GameObject gameObject = transform.Find("daoju").gameObject;
+        gameObject.GetComponent<Image>().sprite = (Sprite)obj;
+        NewEventInterface.AddOnEvent(transform, new NewEventInterface.callBC(selectItem), "ButtononClick");
+        gameObject.SetActive(true);
+        // Scrolling is enabled only when there are 5 or more entries; with 4 the list fits and
+        // scrolling is turned off.
+        if (itemRoot.childCount < 5)
+        {
+            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
+        }
+        else
+        {
+            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
+        }
+        // Example: after the third item itemCount is 3, so the content height is 94 * 3 + 10 =
+        // 292.
+        this.itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * itemCount + 10);
+    }
+
+    public void addItem(string itemName)
+    {
+        this.initAddItem(itemName);
+    }
+
+    /// <summary>
+    /// The counter drops before the stores are checked, so it falls even when neither store knows
+    /// the item.
+    /// </summary>
+    public	void deleItem(string itemName) {
+		this.itemCount--;
+		// The && short-circuits, so the keep-across-loads store is tried only when the regular
+		// inventory store returns false; the message is logged only when both return false.
+		if (!GameInfoDataManager.GetInstance().useInventory (itemName) && !GameInfoDataManager.GetInstance ().useDontDestoryInventory (itemName)) {
+			print ("存储数据里没有找到该道具！！！");
+		}
+		//To delete the item image in homeUI
+		UnityEngine.Object.DestroyObject(this.itemRoot.Find(itemName).gameObject);
+		if (this.itemRoot.childCount < 5)
+		{
+			this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
+
+			// With fewer than 5 entries scrolling is off, so the content is put back to y 0
+			// instead of staying scrolled.
+			itemRoot.localPosition = new Vector3(itemRoot.localPosition.x, 0, 0);
+		}
+		else
+		{
+			this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
+		}
+		this.itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * itemCount + 10);
+	}
+
+    /// <summary>
+    /// Public entry point to rebuild the whole bag from gameSceneManager's item list.
+    /// </summary>
+    public void updataItemList()
+    {
+        this.intItemList();
+    }
+
+    /// <summary>
+    /// Sets up item_count blank template clones and sizes the content for them; intItemList fills
+    /// them in afterwards.
+    /// </summary>
+    public void initItemRoot(int item_count)
+    {
+        for (int i = 0; i < itemRoot.childCount; i++)
+        {
+            UnityEngine.Object.Destroy(itemRoot.GetChild(0).gameObject);
+        }
+        // Same threshold as initAddItem, but tested on the requested count rather than the current
+        // children.
+        if (item_count < 5)
+        {
+            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
+        }
+        else
+        {
+            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
+        }
+        for (int i = 0; i < item_count; i++)
+        {
+            Transform transform = UnityEngine.Object.Instantiate<Transform>(this.itemClone);
+            transform.SetParent(this.itemRoot, false);
+            transform.gameObject.SetActive(true);
+        }
+        this.itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * item_count + 10);
+    }
+
+    /// <summary>
+    /// Hides the highlight on every bag entry.
+    /// </summary>
+    public void clearSeleObj(GameObject go)
+    {
+        int childCount = this.itemRoot.childCount;
+        for (int i = 0; i < childCount; i++)
+        {
+            this.itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Rebuilds from the scene's list: blank slots first, then each slot at index i gets the name,
+    /// sprite and click handler of list entry i.
+    /// </summary>
+    private void intItemList()
+    {
+        List<string> itemList = gameSceneManager.instance.itemList;
+        this.initItemRoot(itemList.Count);
+        for (int i = 0; i < itemList.Count; i++)
+        {
+            object obj = Resources.Load("item/" + itemList[i], typeof(Sprite)) as Sprite;
+            if (obj == null)
+            {
+                print(itemList[i]);
+                print("没有找到资源");
+                // A missing sprite logs the name and stops the loop, so later slots keep the
+                // template's default name and no handler.
+                return;
+            }
+            this.itemRoot.GetChild(i).name = itemList[i];
+            GameObject gameObject = this.itemRoot.GetChild(i).Find("daoju").gameObject;
+            gameObject.GetComponent<Image>().sprite = (Sprite)obj;
+            NewEventInterface.AddOnEvent(this.itemRoot.GetChild(i), new NewEventInterface.callBC(selectItem), "ButtononClick");
+            gameObject.SetActive(true);
+        }
+    }
+
+    /// <summary>
+    /// Clears all highlights, highlights the tapped entry, reports it to gameSceneManager and then
+    /// opens any detail panel tied to its name.
+    /// </summary>
+    public void selectItem(Transform tr)
+    {
+        audioManager.GetInstance().PlaySoundEffect("music/lookItem");
+        int childCount = this.itemRoot.childCount;
+        for (int i = 0; i < childCount; i++)
+        {
+            this.itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
+        }
+        if (tr != null)
+        {
+            tr.Find("Image_jihuo").gameObject.SetActive(true);
+            // An entry still named "item" clears the selection and its highlight instead of
+            // keeping it.
+            if (tr.name == "item")
+            {
+                tr.Find("Image_jihuo").gameObject.SetActive(false);
+                gameSceneManager.instance.onSelectItem(null);
+            }
+        }
+        gameSceneManager.instance.onSelectItem(tr.gameObject);
+        this.hasEvent(tr.name);
+    }
+
+    /// <summary>
+    /// The pickup is saved to persistent storage before any animation, so it is recorded even if
+    /// the flight is interrupted.
+    /// </summary>
+    public void GetItem(Transform item, string itemName, bool dontDestoryItemByLoad = false)
+    {
+        if (dontDestoryItemByLoad)
+        {
+            GameInfoDataManager.GetInstance().saveDontDestoryInventory(itemName);
+        }
+        else
+        {
+            GameInfoDataManager.GetInstance().saveInventory(itemName);
+        }
+        // The flight uses a clone; the original scene object is left untouched for the caller to
+        // handle.
+        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(item.gameObject, item.position, item.rotation, item.parent);
+        item = gameObject.transform;
+        // Reparented with worldPositionStays true so the clone starts where the item was on
+        // screen, then it tweens to the HUD origin while growing to scale 2.
+        item.SetParent(base.transform, true);
+        item.gameObject.SetActive(true);
+        item.DOLocalMove(new Vector3(0f, 0f, 0f), 0.5f, false);
+        // When the grow tween ends, the second stage starts with the same clone and name.
+        item.DOScale(2f, 0.5f).OnKill(delegate
+        {
+            this.onOver1(item, itemName);
+        });
+    }
+
+    /// <summary>
+    /// Second stage: the clone shrinks to 0 over 0.5 s while it flies to the bag, and onOver2 runs
+    /// when the shrink ends.
+    /// </summary>
+    private void onOver1(Transform item, string itemName)
+    {
+        item.DOScale(0f, 0.5f).OnKill(delegate
+        {
+            this.onOver2(item, itemName);
+        });
+        if (this.itemRootShow.gameObject.activeSelf == true)
+        {
+            // With the bar open the clone aims at the next slot: y = 100 - (itemCount - 1) * 100,
+            // so 1 entry gives 100 and 3 give -100; from 4 entries on it aims at y -163.
+            if (itemCount < 4)
+            {
+                item.DOLocalMove(new Vector3(this.beibao.transform.localPosition.x, 100 - ((itemCount - 1) * 100), 0f), 0.5f, false);
+            }
+            else
+            {
+                item.DOLocalMove(new Vector3(this.beibao.transform.localPosition.x, -163, 0), 0.5f, false);
+            }
+        }
+        else
+        {
+            // With the bar closed the clone flies to the bag toggle button.
+            item.DOLocalMove(this.beibao.transform.localPosition, 0.5f, false);
+        }
+    }
+
+    /// <summary>
+    /// Last stage: the clone is hidden, gameSceneManager gets the item name, and the clone is
+    /// destroyed.
+    /// </summary>
+    private void onOver2(Transform item, string itemName)
+    {
+        item.gameObject.SetActive(false);
+        gameSceneManager.instance.getItem(itemName);
+        UnityEngine.Object.DestroyObject(item.gameObject);
+    }
+
+	/// <summary>
+	/// A name containing "zhi" opens the shared panel and sends it "show"; the name is then still
+	/// checked against the current level's table.
+	/// </summary>
+	private void hasEvent (string name)
+	{
+		if (name.Contains ("zhi")) {
+			this.closePanel (this.zhiOBJ);
+			// A panel that already exists and is active is reused, so selecting the item again
+			// re-shows it instead of loading a second copy.
+			if (this.zhiOBJ == null || !this.zhiOBJ.gameObject.activeSelf)
+			{
+                this.zhiOBJ = (PanelManager.GetInstance().Load(string.Empty, "Event_zhi") as GameObject);
+			}
+			zhiOBJ.SendMessage ("show");
+		}
+		// Only levels 1, 2, 4, 5 and 6 have item panels; any other level just falls through.
+		switch (GameManager.cur_level)
+		{
+		case 1:
+			doScene1Event (name);
+			break;
+		case 2:
+			doScene2Event (name);
+			break;
+		case 4:
+			doScene4Event (name);
+			break;
+		case 5:
+			doScene5Event (name);
+			break;
+		case 6:
+			doScene6Event (name);
+			break;
+        default:
+            break;
+        }
+	}
+		
+	/// <summary>
+	/// Calls gameSceneManager.lastPanel(false) once for each tracked panel that exists, is active
+	/// and is not selfobj; the bool cast is Unity's existence check, so destroyed panels are
+	/// skipped.
+	/// </summary>
+	private void closePanel(GameObject selfobj)
+	{
+        if ((bool)this.zhiOBJ && this.zhiOBJ.gameObject.activeSelf && selfobj != zhiOBJ)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ1 && this.showOBJ1.gameObject.activeSelf && selfobj != showOBJ1)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ2 && this.showOBJ2.gameObject.activeSelf && selfobj != showOBJ2)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ3 && this.showOBJ3.gameObject.activeSelf && selfobj != showOBJ3)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ4 && this.showOBJ4.gameObject.activeSelf && selfobj != showOBJ4)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ5 && this.showOBJ5.gameObject.activeSelf && selfobj != showOBJ5)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ6 && this.showOBJ6.gameObject.activeSelf && selfobj != showOBJ6)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ7 && this.showOBJ7.gameObject.activeSelf && selfobj != showOBJ7)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ8 && this.showOBJ8.gameObject.activeSelf && selfobj != showOBJ8)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ9 && this.showOBJ9.gameObject.activeSelf && selfobj != showOBJ9)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+        if ((bool)this.showOBJ10 && this.showOBJ10.gameObject.activeSelf && selfobj != showOBJ10)
+        {
+            gameSceneManager.instance.lastPanel(false);
+        }
+    }
+
+    /// <summary>
+    /// Each level handler follows the same order: close the other tracked panels, then load the
+    /// panel only if its slot is empty or hidden.
+    /// </summary>
+    private void doScene1Event(string name)
+    {
+        if (name == "L1_lazhu")
+        {
+            this.closePanel(this.showOBJ1);
+            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            {
+                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_lazhu") as GameObject);
+            }
+        }
+        else if (name == "L1_baise")
+        {
+            this.closePanel(this.showOBJ2);
+            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            {
+                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_baise") as GameObject);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Level 4 uses three slots; its "L4_lazhu" loads the same panel as level 1's "L1_lazhu".
+    /// </summary>
+    private void doScene4Event(string name)
+    {
+        if (name == "L4_lazhu")
+        {
+            this.closePanel(this.showOBJ1);
+            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            {
+                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_lazhu") as GameObject);
+            }
+        }
+        else if (name == "L4_kongKFH")
+        {
+            this.closePanel(this.showOBJ2);
+            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            {
+                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_kongKFH") as GameObject);
+            }
+        }
+        else if (name == "L4_zhen")
+        {
+            this.closePanel(this.showOBJ3);
+            if (this.showOBJ3 == null || !this.showOBJ3.gameObject.activeSelf)
+            {
+                this.showOBJ3 = (gameSceneManager.instance.showPanel("Event_zhen") as GameObject);
+            }
+        }
+    }
+
+    /// <summary>
+    /// "L2_fangka" opens the "Event_shoubiao" panel; the item and panel names differ here.
+    /// </summary>
+    private void doScene2Event(string name)
+    {
+        if (name == "L2_fangka")
+        {
+            this.closePanel(this.showOBJ1);
+            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            {
+                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_shoubiao") as GameObject);
+            }
+        }
+        else if (name == "L2_xiangji")
+        {
+            this.closePanel(this.showOBJ2);
+            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            {
+                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_xiangji") as GameObject);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Unlike the other levels, level 5 matches by substring, so any name containing "L5_suiTie"
+    /// opens the panel, and it is sent "show" even when it was already open.
+    /// </summary>
+    private void doScene5Event(string name)
+    {
+        if (name.Contains("L5_suiTie"))
+        {
+            this.closePanel(this.showOBJ1);
+            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            {
+                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_tieSui") as GameObject);
+            }
+            showOBJ1.SendMessage("show");
+        }
+    }
+
+    /// <summary>
+    /// Level 6 maps two items to two slots with exact name matches, like levels 1, 2 and 4.
+    /// </summary>
+    private void doScene6Event(string name)
+    {
+        if (name == "L6_suipian")
+        {
+            this.closePanel(this.showOBJ1);
+            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            {
+                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_suizhi") as GameObject);
+            }
+        }
+        else if (name == "L6_dianhuahaoma")
+        {
+            this.closePanel(this.showOBJ2);
+            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            {
+                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_dianhuahaoma") as GameObject);
+            }
+        }
+    }
+
+}
