@@ -1,0 +1,15 @@
+// Stand-in for the mobile ads plugin's wrapper script: shows no ads, only prints what it would do.
+using UnityEngine;
+
+public class GoogleMobileAdsDemoScript : MonoBehaviour
+{
+    public void RequestInter()
+    {
+        Debug.Log("ads: request interstitial");
+    }
+
+    public void hiedBanner()
+    {
+        Debug.Log("ads: hide banner");
+    }
+}
