@@ -3,6 +3,12 @@ using UnityEngine;
 
 public class GoogleMobileAdsDemoScript : MonoBehaviour
 {
+    // The ad wrapper lives across scenes, as its banner does.
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
     public void RequestInter()
     {
         Debug.Log("ads: request interstitial");
