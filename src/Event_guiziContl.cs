@@ -30,7 +30,7 @@ public class Event_guiziContl : MonoBehaviour
         // When openOverMethod is set, it is sent once at Start to the panel named CallObjName.
         if (openOverMethod != "")
         {
-            CallObj = PanelManager.GetInstance().GetPanel(CallObjName).gameObject;
+            CallObj = PanelManager.GetInstance().GetPanel(CallObjName)?.gameObject;
             if (CallObj == null)
             {
                 print("没有找到需要调用的物体");

@@ -340,9 +340,11 @@ public class HomeuiManager : MonoBehaviour
     /// </summary>
     public void initItemRoot(int item_count)
     {
-        for (int i = 0; i < itemRoot.childCount; i++)
+        for (int i = itemRoot.childCount - 1; i >= 0; i--)
         {
-            UnityEngine.Object.Destroy(itemRoot.GetChild(0).gameObject);
+            Transform child = itemRoot.GetChild(i);
+            child.SetParent(null, false);
+            UnityEngine.Object.Destroy(child.gameObject);
         }
         // Same threshold as initAddItem, but tested on the requested count rather than the current
         // children.

@@ -74,7 +74,7 @@ public class PurchaseManager : MonoBehaviour
     {
         if (id == "magic_tips2")
         {
-            PlayerPrefs.SetInt("tip" + GameManager.cur_level, 1);
+            PlayerPrefs.SetInt("tip" + GameManager.GetInstance().GetCurLevel(), 1);
         }
         else if (id == "magic_alltips")
         {

@@ -25,12 +25,10 @@ public class baseGuizi : MonoBehaviour
         if (完成后是否隐藏自己)
         {
             gameObject.SetActive(false);
-            saveOpenState(gameObject, false);
         }
         if (完成后要打开的OBJ != null)
         {
             完成后要打开的OBJ.SetActive(true);
-            saveOpenState(完成后要打开的OBJ, true);
         }
         OtherCheck();
     }
@@ -62,11 +60,19 @@ public class baseGuizi : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows Overed_Open_guizi and hides Overed_Dont_Open_guizi (found beside this puzzle) and
-    /// saves their shown state.
+    /// Saves the completion states (also for puzzles that hide themselves later), shows
+    /// Overed_Open_guizi and hides Overed_Dont_Open_guizi (found beside this puzzle), saving theirs.
     /// </summary>
     public void OtherCheck()
     {
+        if (完成后是否隐藏自己)
+        {
+            saveOpenState(gameObject, false);
+        }
+        if (完成后要打开的OBJ != null)
+        {
+            saveOpenState(完成后要打开的OBJ, true);
+        }
         setOther(Overed_Open_guizi, true);
         setOther(Overed_Dont_Open_guizi, false);
     }

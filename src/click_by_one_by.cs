@@ -31,6 +31,10 @@ public class click_by_one_by : baseGuizi
             st = Answerstr.Split(',');
             index = 0;
         }
+        foreach (Transform btn in transform.Find("btn"))
+        {
+            EventInterface.AddOnEvent(btn.gameObject, gameObject, "Click1");
+        }
 
     }
     void init()

@@ -24,6 +24,9 @@ public class g2_op_1 : baseGuizi
         btn1 = transform.Find("1");
         btn2 = transform.Find("2");
         btn3 = transform.Find("3");
+        EventInterface.AddOnEvent(btn1.gameObject, gameObject, "Click1");
+        EventInterface.AddOnEvent(btn2.gameObject, gameObject, "Click1");
+        EventInterface.AddOnEvent(btn3.gameObject, gameObject, "Click1");
 
         item1 = transform.Find("bg");
         item2 = transform.Find("bg1");

@@ -53,6 +53,7 @@ public class homePanel : MonoBehaviour {
         jieshao_btn = transform.Find("root/jieshao_btn");
         addGold_btn = transform.Find("root/Gold/add");
         goldText = transform.Find("root/Gold/Text").GetComponent<Text>();
+        upDataGold();
         about_btn = transform.Find("root/about_btn");
 		weiboBtn = transform.Find("root/weibo_btn");
 		faceBookBtn = transform.Find("root/facebook_btn");

@@ -35,7 +35,8 @@ public class putItem_op_canGet : baseGuizi {
         {
             if (StartStrArray[a] != string.Empty&&GameInfoDataManager.GetInstance().GetPutItemState(StartStrArray[a]))
             {
-                itemRoot.Find(StartStrArray[a]).gameObject.SetActive(true);
+                itemRoot.Find((a + 1) + "").gameObject.SetActive(true);
+                itemRoot.Find((a + 1) + "/" + StartStrArray[a]).gameObject.SetActive(true);
             }
                 
         }
@@ -167,6 +168,7 @@ public class putItem_op_canGet : baseGuizi {
                 return;
             }
             gameSceneManager.instance.getItem(tr1, tr1.name, false);
+            GameInfoDataManager.GetInstance().ChangePutItemState(tr1.name, false);
             tr1.gameObject.SetActive(false);
             tr.gameObject.SetActive(false);
             return;

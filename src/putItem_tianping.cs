@@ -52,6 +52,8 @@ public class putItem_tianping : baseGuizi {
         phRoot = transform.Find("pinghen");
         zuoZhongRoot = transform.Find("zuozhong");
         youZhongRoot = transform.Find("youzhong");
+        EventInterface.AddOnEvent(transform.Find("click_zuo").gameObject, gameObject, "Click1");
+        EventInterface.AddOnEvent(transform.Find("click_you").gameObject, gameObject, "Click1");
 
 
     }

@@ -34,9 +34,8 @@ public class readMessagePanel : MonoBehaviour {
     }
 
     private void init() {
-        // init runs from both Awake and showTalk. While instance is set, every later call skips
-        // all lookups.
-        if (instance) {
+        // init runs from both Awake and showTalk; the second call skips all lookups.
+        if (instance == this) {
             return;
         }
         instance = this;

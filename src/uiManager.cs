@@ -310,7 +310,7 @@ public class uiManager : MonoBehaviour {
         itemCount--;
         DestroyObject(itemRoot.Find(itemName).gameObject);
 
-        if (itemRoot.childCount < 5)
+        if (itemCount < 5)
         {
             itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
             // Snap the content back to the top so a short list is not left scrolled out of view.
@@ -396,7 +396,7 @@ public class uiManager : MonoBehaviour {
             daoju.GetComponent<Image>().sprite = sprite;
             NewEventInterface.AddOnEvent(itemRoot.GetChild(i), selectItem, "ButtononClick");
             daoju.SetActive(true);
-            hasLook(daoju, itemList[i]);
+            hasLook(itemRoot.GetChild(i).gameObject, itemList[i]);
         }
     }
 

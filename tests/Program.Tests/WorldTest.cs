@@ -19,6 +19,7 @@ public abstract class WorldTest : IDisposable
         UnityEngine.Advertisements.Advertisement.ready = false;
         Host.Echo = false;
         GameManager.cur_level = 0;
+        GameManager.storeInitOk = false;
         Host.Reset();
     }
 
