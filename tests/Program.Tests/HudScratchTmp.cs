@@ -7,11 +7,14 @@ public class HudScratchTmp : WorldTest
     [Fact]
     public void Dbg()
     {
-        const string R = "Canvas_scene/PanelRoot/Event_x/root";
-        GameManager.cur_level = 2;
-        o.WriteLine(Run("load game2\nnew " + R + "/box baseGuizi GameObject.active=false\nnew " + R + "/lock click_by_one_by click_by_one_by.Answerstr=\"2,1,3\"\nnew " + R + "/lock/btn/1 Image\nnew " + R + "/lock/btn/2 Image\nwait 0.1"));
-        var b = GameObject.Find(R + "/lock/btn/2");
-        foreach (var c in b.GetComponents<Component>()) o.WriteLine(c.GetType().Name);
-        o.WriteLine(Run("click " + R + "/lock/btn/2"));
+        GameManager.cur_level = 5;
+        o.WriteLine(Run("load game5\nnew Old/itemRoot/huiqu GameObject.active=false\nnew Old/itemRoot/root ScrollRect\nnew Old/itemRoot/root/Viewport/root\nnew Old/item Button GameObject.active=false\nnew Old/item/daoju Image GameObject.active=false\nnew Old/item/Image_jihuo Image GameObject.active=false\nnew Old/beibao Button\nnew Old/openBeibao Button GameObject.active=false\nnew Old HomeuiManager HomeuiManager.beibao=@Old/beibao HomeuiManager.openBeibao=@Old/openBeibao\nnew Canvas_scene/get/itemGet Image"));
+        HomeuiManager.instance.addItem("L5_suiTie");
+        HomeuiManager.instance.addItem("zhi");
+        o.WriteLine(Run("click Old/beibao\nwait 0.6\nclick Old/itemRoot/root/Viewport/root/L5_suiTie\nwait 0.5\ntree Canvas_scene/PanelRoot\nclick Old/itemRoot/root/Viewport/root/zhi\nwait 0.5\ntree Canvas_scene/PanelRoot"));
+        HomeuiManager.instance.GetItem(GameObject.Find("Canvas_scene/get/itemGet").transform, "L1_baise");
+        o.WriteLine(Run("wait 1.2\ntree Old\ntree Canvas_ui/itemRoot/root\nprefs"));
+        HomeuiManager.instance.deleItem("zhi");
+        o.WriteLine(Run("wait 0.1\ntree Old/itemRoot\nprefs"));
     }
 }

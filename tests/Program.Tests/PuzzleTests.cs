@@ -6,10 +6,9 @@ public class PuzzleTests : WorldTest
 {
     const string R = "Canvas_scene/PanelRoot/Event_x/root";
     const string Box = "new " + R + "/box baseGuizi baseGuizi.saveOpenInfoKey=box GameObject.active=false\n";
-    const string Done = ".完成后是否隐藏自己=true {0}.saveOpenInfoKey=lock {0}.完成后要打开的OBJ=@" + R + "/box";
 
-    static string Lock(string type, string fields) =>
-        Box + "new " + R + "/lock " + type + " " + type + Done.Replace("{0}", type) + " " + fields + "\n";
+    static string Lock(string t, string fields) => Box + "new " + R + "/lock " + t + " " + t + ".完成后是否隐藏自己=true " +
+        t + ".saveOpenInfoKey=lock " + t + ".完成后要打开的OBJ=@" + R + "/box " + fields + "\n";
 
     static string Tiles(string path, int tiles) =>
         string.Concat(Enumerable.Range(1, tiles).Select(t => "new " + path + "/" + t + " Image\n"));
