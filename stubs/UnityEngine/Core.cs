@@ -11,7 +11,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     public partial class Object
     {
@@ -33,7 +32,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object obj) => World.Destroy(obj, false);
-        public static void Destroy(Object obj, float t) => World.Destroy(obj, false);
         public static void DestroyObject(Object obj) => World.Destroy(obj, false);
         public static void DestroyImmediate(Object obj) => World.Destroy(obj, true);
         public static void DontDestroyOnLoad(Object obj)
@@ -43,16 +41,9 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)World.Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)World.Clone(original, parent, false, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldStays) where T : Object => (T)World.Clone(original, parent, worldStays, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
             (T)World.Clone(original, parent, true, Tuple.Create(position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)World.Clone(original, null, true, Tuple.Create(position, rotation));
-        public static Object Instantiate(Object original) => World.Clone(original, null, false, null);
-
-        public static T FindObjectOfType<T>() where T : Object =>
-            World.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(typeof(T)) as T).FirstOrDefault(c => c != null);
     }
 
     public partial class GameObject : Object
@@ -77,7 +68,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => inWorld && !template && !destroyed && activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        [Obsolete] public bool active { get => activeSelf; set => SetActive(value); }
 
         public void SetActive(bool value)
         {
@@ -101,15 +91,12 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>() => transform.Walk().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
 
         public void SendMessage(string methodName) => World.Send(this, methodName, null, false);
         public void SendMessage(string methodName, object value) => World.Send(this, methodName, value, true);
 
         public static GameObject Find(string name) => World.Find(name);
-        public string tag { get; set; } = "Untagged";
     }
 
     public partial class Component : Object
@@ -121,7 +108,6 @@ namespace UnityEngine
         public T GetComponent<T>() => _go.GetComponent<T>();
         public Component GetComponent(Type type) => _go.GetComponent(type);
         public T[] GetComponents<T>() => _go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => _go.GetComponentInChildren<T>();
         public void SendMessage(string methodName) => _go.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => _go.SendMessage(methodName, value);
     }
@@ -139,11 +125,8 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public Transform root => parentT == null ? this : parentT.root;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-        public void SetAsLastSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Add(this); } }
 
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -208,7 +191,6 @@ namespace UnityEngine
     public partial class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     }
 
     public partial class Behaviour : Component
@@ -235,7 +217,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -255,7 +236,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => World.StartCoroutine(this, routine);
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
-        public void StopCoroutine(Coroutine c) { if (c != null) { c.done = true; coroutines.Remove(c); } }
         public void Invoke(string methodName, float time) => StartCoroutine(InvokeLater(methodName, time));
         IEnumerator InvokeLater(string methodName, float time)
         {

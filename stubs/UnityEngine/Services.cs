@@ -14,7 +14,6 @@ namespace UnityEngine
     public static partial class Debug
     {
         public static void Log(object message) => Host.Log(message == null ? "Null" : message.ToString());
-        public static void LogWarning(object message) => Host.Log("Warning: " + message);
         public static void LogError(object message) => Host.Log("Error: " + message);
     }
 
@@ -50,7 +49,6 @@ namespace UnityEngine
         public static void OpenURL(string url) => Host.Log("[OpenURL] " + url);
         public static void Quit() { Host.Log("[Quit]"); Host.quitRequested = true; }
         public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
-        public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
         public static string loadedLevelName => Host.SceneName;
     }
 
@@ -94,14 +92,12 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public partial class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get; internal set; }
     }
 
     public partial class Texture2D : Object
@@ -137,15 +133,11 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1;
-        public bool mute;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = clip != null;
             Host.Log("[audio] play " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : "") + " volume " + volume.ToString("0.##"));
         }
-        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
         public void PlayOneShot(AudioClip c, float volumeScale) =>
             Host.Log("[audio] play " + (c == null ? "nothing" : c.name) + " volume " + (volume * volumeScale).ToString("0.##"));
@@ -186,7 +178,7 @@ namespace UnityEngine
                     case ".txt":
                     case ".xml":
                     case ".json":
-                        return new TextAsset { name = name, text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+                        return new TextAsset { name = name, text = File.ReadAllText(file) };
                     case ".png":
                     case ".jpg":
                         var tex = Texture2D.FromBytes(File.ReadAllBytes(file), name);
@@ -266,19 +258,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static partial class SceneManager
     {
-        public static void LoadScene(string name) => World.pendingScene = name;
         public static AsyncOperation LoadSceneAsync(string name)
         {
             World.pendingScene = name;
             return new AsyncOperation();
         }
-        public static Scene GetActiveScene() => new Scene { name = Host.SceneName };
     }
 }

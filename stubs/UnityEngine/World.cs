@@ -396,7 +396,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var dst = new GameObject(src.name, false) { activeSelfFlag = src.activeSelfFlag, tag = src.tag };
+            var dst = new GameObject(src.name, false) { activeSelfFlag = src.activeSelfFlag };
             map[src] = dst;
             var st = src.transform;
             var dt = (RectTransform)dst.transform;
