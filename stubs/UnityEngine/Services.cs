@@ -174,7 +174,7 @@ namespace UnityEngine
                 switch (Path.GetExtension(file).ToLowerInvariant())
                 {
                     case ".txt" when path.StartsWith("Prefabs/"):
-                        return Host.LoadPrefab(file, name);
+                        return Host.LoadPrefab(file);
                     case ".txt":
                     case ".xml":
                     case ".json":
