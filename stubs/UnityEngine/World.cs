@@ -304,7 +304,7 @@ namespace UnityEngine
             if (serialized.TryGetValue(type, out var f)) return f;
             var list = new List<FieldInfo>();
             for (var t = type; t != null && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-                list.AddRange(t.GetFields(All).Where(x => !x.IsStatic && !x.IsInitOnly && !x.IsLiteral && !x.IsNotSerialized
+                list.AddRange(t.GetFields(All).Where(x => !x.IsStatic && !x.IsInitOnly && !x.IsLiteral && !x.Attributes.HasFlag(FieldAttributes.NotSerialized)
                     && (x.IsPublic || x.IsDefined(typeof(SerializeField))) && Serializable(x.FieldType)));
             return serialized[type] = list.ToArray();
         }
