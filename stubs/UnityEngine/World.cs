@@ -142,6 +142,7 @@ namespace UnityEngine
 
         internal static void Send(GameObject go, string name, object value, bool hasValue)
         {
+            if (!go.activeInHierarchy) return;
             bool found = false;
             foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (!mb.destroyed) found |= Call(mb, name, value, hasValue);
