@@ -445,6 +445,12 @@ public class HomeuiManager : MonoBehaviour
         {
             GameInfoDataManager.GetInstance().saveInventory(itemName);
         }
+        // Without a world object the item goes straight into the bag, with no flight.
+        if (item == null)
+        {
+            gameSceneManager.instance.getItem(itemName);
+            return;
+        }
         // The flight uses a clone; the original scene object is left untouched for the caller to
         // handle.
         GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(item.gameObject, item.position, item.rotation, item.parent);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Level scene controller: the bag's item list, the selected bag slot, and the level's panels
 /// (prefabs at "Prefabs/g" + level + "/" + name). On start the saved inventory refills the bag.
+/// Items go to the scene's HUD: uiManager, else the older HomeuiManager.
 /// </summary>
 public class gameSceneManager : MonoBehaviour
 {
@@ -25,19 +26,21 @@ public class gameSceneManager : MonoBehaviour
         {
             if (itemName != string.Empty)
             {
-                uiManager.instance.addItem(itemName);
+                getItem(itemName);
             }
         }
     }
 
     public void getItem(string itemName)
     {
-        uiManager.instance.addItem(itemName);
+        if (uiManager.instance != null) uiManager.instance.addItem(itemName);
+        else HomeuiManager.instance.addItem(itemName);
     }
 
     public void getItem(Transform item, string itemName, bool dontDestoryItemByLoad = false)
     {
-        uiManager.instance.GetItem(item, itemName, dontDestoryItemByLoad);
+        if (uiManager.instance != null) uiManager.instance.GetItem(item, itemName, dontDestoryItemByLoad);
+        else HomeuiManager.instance.GetItem(item, itemName, dontDestoryItemByLoad);
     }
 
     /// <summary>
@@ -46,7 +49,8 @@ public class gameSceneManager : MonoBehaviour
     public void useItem(string itemName, bool isSelect = false)
     {
         itemList.Remove(itemName);
-        uiManager.instance.deleItem(itemName);
+        if (uiManager.instance != null) uiManager.instance.deleItem(itemName);
+        else HomeuiManager.instance.deleItem(itemName);
         if (isSelect)
         {
             selectOBJ = null;

@@ -67,6 +67,10 @@ public class shopPanel : MonoBehaviour
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
 
         isClick = true;
+        root.DOScale(new Vector3(0, 0, 0), 0.4f).SetEase(Ease.InBack).OnKill(() =>
+        {
+            Destroy(gameObject);
+        });
     }
 
 

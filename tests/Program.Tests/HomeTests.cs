@@ -271,7 +271,7 @@ public class HomeTests : WorldTest
     [Theory]
     [InlineData("Store_btn")]
     [InlineData("Gold/add")]
-    public void ShopPanelShowsItsTextsAndItsButtonsOnlyClick(string button)
+    public void ShopPanelShowsItsTexts_ATapClosesIt_NoPurchase(string button)
     {
         Run("load home\nwait 0.1");
         Click(Root + button);
@@ -280,7 +280,7 @@ public class HomeTests : WorldTest
         Assert.Equal("Send the author 999 roses", TextOf(panel + "detil3"));
         Assert.Contains("btnCommon", Click(panel + "gold_btn"));
         Run("wait 0.5");
-        Assert.NotNull(Find("Canvas/homePanel/shopPanel"));
+        Assert.Null(Find("Canvas/homePanel").Find("shopPanel"));
         Assert.Equal(0, PlayerPrefs.GetInt("goldCount", 0));
     }
 

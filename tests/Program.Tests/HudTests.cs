@@ -10,9 +10,6 @@ public class HudTests : WorldTest
     const string Slot = "click Canvas_ui/" + Bag + "/";
     const string Put = "new Canvas_scene/put putItem_op putItem_op.useItems=g1_wenjuhe\nnew Canvas_scene/put/click Image\n" +
         "new Canvas_scene/put/itemRoot/g1_wenjuhe Image GameObject.active=false\n";
-    const string OldHud = "new Old/itemRoot/huiqu\nnew Old/itemRoot/root ScrollRect\nnew Old/itemRoot/root/Viewport/root\n" +
-        "new Old/item GameObject.active=false\nnew Old/item/daoju Image GameObject.active=false\n" +
-        "new Old/item/Image_jihuo Image GameObject.active=false\nnew Old HomeuiManager\n";
 
     static string Get(string a, string b, bool keep2 = false) =>
         "new Canvas_scene/get GetItem_op GetItem_op.itemCount=2 GetItem_op.GetItemName1=" + a + " GetItem_op.GetItemName2=" + b +
@@ -203,16 +200,27 @@ public class HudTests : WorldTest
     }
 
     [Fact]
+    public void OlderHud_PickUpSaved_SelectOpensPanel_UseRemovesSlot()
+    {
+        Level(1, "load game_old\n" + Get("L1_lazhu", "g1_wenjuhe") + "wait 1.2\n" + Put + Open + Slot + "L1_lazhu\nwait 0.5");
+        Assert.Equal("L1_lazhu,g1_wenjuhe", PlayerPrefs.GetString("Inventory_1"));
+        Assert.Equal(new[] { "L1_lazhu", "g1_wenjuhe" }, Slots());
+        Assert.NotNull(Panel("Event_lazhu"));
+        Run(Slot + "g1_wenjuhe\nclick Canvas_scene/put/click\nwait 0.1");
+        Assert.Equal(new[] { "L1_lazhu" }, Slots());
+        Assert.Equal("L1_lazhu", PlayerPrefs.GetString("Inventory_1"));
+    }
+
+    [Fact]
     public void OlderHud_RebuildTwice_LeavesNoStaleSlots()
     {
-        Level(1, OldHud);
+        Level(1, "load game_old");
         HomeuiManager.instance.addItem("g1_wenjuhe");
         HomeuiManager.instance.addItem("zhi");
         HomeuiManager.instance.updataItemList();
         HomeuiManager.instance.updataItemList();
         Run("wait 0.1");
-        var root = GameObject.Find("Old").transform.Find(Bag);
-        Assert.Equal(new[] { "g1_wenjuhe", "zhi" }, root.Cast<Transform>().Select(t => t.name));
+        Assert.Equal(new[] { "g1_wenjuhe", "zhi" }, Slots());
     }
 
     [Fact]

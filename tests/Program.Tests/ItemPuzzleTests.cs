@@ -62,18 +62,17 @@ public class ItemPuzzleTests : WorldTest
         Run("click Canvas_ui/beibao\nwait 1");
     }
 
+    static void OldHud(int n, string items)
+    {
+        GameManager.cur_level = n;
+        PlayerPrefs.SetString("Inventory_" + n, items);
+        Run("load game_old\nclick Canvas_ui/beibao\nwait 1");
+    }
+
     static string Use(string item, string tap) => Run($"click {Bag}{item}\nclick {tap}");
     static bool Shown(string path) => GameObject.Find(path) != null;
     static string[] BagItems => gameSceneManager.instance.itemList.ToArray();
     static int Pref(string key) => PlayerPrefs.GetInt(key, 0);
-
-    static GameObject TieSui(string firstPiece)
-    {
-        Run($"click {Bag}{firstPiece}");
-        var panel = gameSceneManager.instance.showPanel("Event_tieSui") as GameObject;
-        Run("wait 0.5");
-        return panel;
-    }
 
     [Fact]
     public void Job29_GetItemOp_TakesItemsSavesThemAndFinishes()
@@ -168,15 +167,14 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job33_EventSui_FragmentsGiveTheKey()
+    public void Job33_EventSui_OlderHud_FragmentsGiveTheKey()
     {
-        Level(5, "L5_suiTie1", "L5_suiTie2");
-        var panel = TieSui("L5_suiTie1");
+        OldHud(5, "L5_suiTie1,L5_suiTie2");
+        Run($"click {Bag}L5_suiTie1\nwait 0.5");
         Assert.True(Shown(R + "Event_tieSui/root/root/L5_suiTie1"));
         Assert.False(Shown(R + "Event_tieSui/root/key"));
-        Run($"click {Bag}L5_suiTie2");
-        panel.SendMessage("show");
-        Assert.True(Shown(R + "Event_tieSui/root/key"));
+        Run($"click {Bag}L5_suiTie2\nwait 0.1");
+        Assert.True(Shown(R + "Event_tieSui/root/root/L5_suiTie2") && Shown(R + "Event_tieSui/root/key"));
         Assert.Equal(new[] { "L5_key" }, BagItems);
         Assert.Equal("L5_key", PlayerPrefs.GetString("Inventory_5"));
         Run($"click {R}Event_tieSui/return\nwait 0.5");
@@ -301,15 +299,14 @@ public class ItemPuzzleTests : WorldTest
     [Fact]
     public void PrerequisiteBlocksUntilItsBoolHolds()
     {
-        Level(5, "g5_wyj", "L5_suiTie1", "L5_suiTie2");
+        OldHud(5, "g5_wyj,L5_suiTie1,L5_suiTie2");
         Run(Puzzle("open_guizi_g5") + $"new {R}p open_guizi_g5.checkTrans1=Event_tieSui open_guizi_g5.checkbool1=isOver");
         Use("g5_wyj", R + "p/click");
         Assert.False(Shown(R + "next"));
-        var panel = TieSui("L5_suiTie1");
+        Run($"click {Bag}L5_suiTie1\nwait 0.5");
         Use("g5_wyj", R + "p/click");
         Assert.False(Shown(R + "next"));
-        Run($"click {Bag}L5_suiTie2");
-        panel.SendMessage("show");
+        Run($"click {Bag}L5_suiTie2\nwait 0.1");
         Use("g5_wyj", R + "p/click");
         Assert.True(Shown(R + "next"));
     }
