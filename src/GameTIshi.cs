@@ -97,36 +97,36 @@ public class GameTIshi : MonoBehaviour {
                         // cell. Fewer than three leave region and value empty.
                         if (xmlNode.ChildNodes.Count == 3)
                         {
-                            stringCountry = xmlNode.ChildNodes[1].ChildNodes[0].InnerText;
-                            stringValue = xmlNode.ChildNodes[2].ChildNodes[0].InnerText;
+                            stringCountry = xmlNode.ChildNodes[1].InnerText;
+                            stringValue = xmlNode.ChildNodes[2].InnerText;
                         }
                         if (xmlNode.ChildNodes.Count > 3)
                         {
-                            stringCountry = xmlNode.ChildNodes[2].ChildNodes[0].InnerText;
-                            stringValue = xmlNode.ChildNodes[3].ChildNodes[0].InnerText;
+                            stringCountry = xmlNode.ChildNodes[2].InnerText;
+                            stringValue = xmlNode.ChildNodes[3].InnerText;
 
                         }
-                        childConData.Add(key, stringValue);
+                        childConData.Add(stringCountry, stringValue);
                         // An empty key ends the whole read, so later rows are never loaded.
                         if (key == string.Empty)
                         {
                             return;
                         }
-                        // Rows are grouped by the region column and keyed by the first cell; a
-                        // repeated key takes the later row's value.
-                        if (!langhuageDire.ContainsKey(stringCountry))
+                        // Rows are grouped by the first cell (the ID, as getInfo looks it up) and
+                        // keyed by the region column; a repeated pair takes the later row's value.
+                        if (!langhuageDire.ContainsKey(key))
                         {
-                            langhuageDire.Add(stringCountry, childConData);
+                            langhuageDire.Add(key, childConData);
                         }
                         else
                         {
-                            if (!langhuageDire[stringCountry].ContainsKey(key))
+                            if (!langhuageDire[key].ContainsKey(stringCountry))
                             {
-                                langhuageDire[stringCountry].Add(key, stringValue);
+                                langhuageDire[key].Add(stringCountry, stringValue);
                             }
                             else
                             {
-                                langhuageDire[stringCountry][key] = stringValue;
+                                langhuageDire[key][stringCountry] = stringValue;
                             }
                         }
                     }

@@ -58,9 +58,9 @@ public class GetItem_op : baseGuizi
         {
             item2.gameObject.SetActive(!GameInfoDataManager.GetInstance().GetGetItemState(GetItemName2));
         }
-        if (AotoGetItem1)
+        if (AotoGetItem1 && item1.gameObject.activeSelf)
         {
-            // The first item is given straight away, after the saved visibility was applied.
+            // The first item is given straight away, unless saved progress already hid it.
             Click(item1);
         }
     }

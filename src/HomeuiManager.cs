@@ -311,7 +311,7 @@ public class HomeuiManager : MonoBehaviour
 		}
 		//To delete the item image in homeUI
 		UnityEngine.Object.DestroyObject(this.itemRoot.Find(itemName).gameObject);
-		if (this.itemRoot.childCount < 5)
+		if (this.itemCount < 5)
 		{
 			this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
 
@@ -340,6 +340,7 @@ public class HomeuiManager : MonoBehaviour
     /// </summary>
     public void initItemRoot(int item_count)
     {
+        this.itemCount = item_count;
         for (int i = itemRoot.childCount - 1; i >= 0; i--)
         {
             Transform child = itemRoot.GetChild(i);
@@ -425,6 +426,7 @@ public class HomeuiManager : MonoBehaviour
             {
                 tr.Find("Image_jihuo").gameObject.SetActive(false);
                 gameSceneManager.instance.onSelectItem(null);
+                return;
             }
         }
         gameSceneManager.instance.onSelectItem(tr.gameObject);

@@ -99,6 +99,10 @@ public class MoreGameManager : MonoBehaviour
 
     void configDownLoadOver()
     {
+        if (urlList.Count == 0 && downLodeOver != null)
+        {
+            downLodeOver(isHaveInfo);
+        }
         foreach (string item in urlList.Keys)
         {
             StartCoroutine(downLoadImage(item));

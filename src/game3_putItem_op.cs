@@ -75,8 +75,8 @@ public class game3_putItem_op : baseGuizi {
         //点击按钮
         if (tr == click_btn) {
             GameObject obj = gameSceneManager.instance.GetSelectOBJ();
-            // Contains is a substring test on the whole comma list, not a match per entry.
-            if (obj != null && useItems.Contains(obj.name))
+            // The selected item must be one of the comma-separated entries of useItems.
+            if (obj != null && System.Array.IndexOf(useItems.Split(','), obj.name) >= 0)
             {
                 // A usable item that fails GetCanOp fires cantOPEvent and is neither placed nor
                 // consumed.
@@ -126,8 +126,9 @@ public class game3_putItem_op : baseGuizi {
                 //动画效果持续时间
                 if (animPut)
                 {
-                    // Waits 0.5 s, past the 0.3 s tween. isOver is only set when the timer fires,
-                    // so clicks inside that window still run.
+                    // Waits 0.5 s, past the 0.3 s tween. isOver is set first, so clicks inside that
+                    // window do nothing.
+                    isOver = true;
                     timerManager.GetInstance().addTimer(0.5f, over);
                 }
                 else

@@ -61,9 +61,8 @@ public class putItem_op : baseGuizi {
         if (tr == click_btn)
         {
             GameObject selectOBJ = gameSceneManager.instance.GetSelectOBJ();
-            // This is a substring check on the whole useItems string, not a match against single
-            // entries.
-            if (selectOBJ != null && useItems.Contains(selectOBJ.name))
+            // The selected item must be one of the comma-separated entries of useItems.
+            if (selectOBJ != null && System.Array.IndexOf(useItems.Split(','), selectOBJ.name) >= 0)
             { 
                 // A refused use leaves the item in the inventory and fires cantOPEvent.
                 if (!GetCanOp())
@@ -100,7 +99,8 @@ public class putItem_op : baseGuizi {
                     if (animPut)
                     {
                         // The 0.5 s delay lets the 0.3 s put animation finish before onOpen.
-                        // isOver is set only when the timer fires.
+                        // isOver is set before the delay, so a click while waiting opens nothing twice.
+                        isOver = true;
                         timerManager.GetInstance().addTimer(0.5f, over);
                     }
                     else

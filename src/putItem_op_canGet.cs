@@ -174,8 +174,8 @@ public class putItem_op_canGet : baseGuizi {
             return;
         }
         GameObject selectOBJ = gameSceneManager.instance.GetSelectOBJ();
-        // The same substring check on useItems as the single-slot version.
-        if (selectOBJ != null && useItems.Contains(selectOBJ.name))
+        // The same check on the entries of useItems as the single-slot version.
+        if (selectOBJ != null && System.Array.IndexOf(useItems.Split(','), selectOBJ.name) >= 0)
         {
             if (!GetCanOp())
             {

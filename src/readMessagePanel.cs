@@ -71,15 +71,15 @@ public class readMessagePanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// showTextNext and showTextNext1 restart each other through OnKill, so "&gt;&gt;&gt;" blinks
-    /// every half second.
+    /// showTextNext and showTextNext1 restart each other through OnComplete, so "&gt;&gt;&gt;"
+    /// blinks every half second; a tween killed with the panel restarts nothing.
     /// </summary>
     private void showTextNext() {
-        nextText.DOText(string.Empty, 0.5f, true, ScrambleMode.None, null).OnKill(showTextNext1);
+        nextText.DOText(string.Empty, 0.5f, true, ScrambleMode.None, null).OnComplete(showTextNext1);
     }
 
     private void showTextNext1() {
-        nextText.DOText(">>>", 0.5f, true, ScrambleMode.None, null).OnKill(showTextNext);
+        nextText.DOText(">>>", 0.5f, true, ScrambleMode.None, null).OnComplete(showTextNext);
     }
 
     private void changeImage(Transform tr, string index) {

@@ -348,8 +348,8 @@ public class uiManager : MonoBehaviour {
         {
             itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
         }
-        // The clones stay named "item" until intItemList names them. itemCount is not changed
-        // here.
+        // The clones stay named "item" until intItemList names them; itemCount follows the count.
+        itemCount = item_count;
         for (int i = 0; i < item_count; i++)
         {
             Transform t = Instantiate(itemClone);
@@ -424,6 +424,7 @@ public class uiManager : MonoBehaviour {
             {
                 tr.Find("Image_jihuo").gameObject.SetActive(false);
                 gameSceneManager.instance.onSelectItem(null);
+                return;
             }
         }
         gameSceneManager.instance.onSelectItem(tr.gameObject);

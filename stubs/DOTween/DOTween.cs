@@ -22,7 +22,7 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal Func<Action<float>> begin;
         internal Action<float> apply;
-        internal TweenCallback onKill;
+        internal TweenCallback onKill, onComplete;
         internal bool dead;
     }
 
@@ -61,6 +61,7 @@ namespace DG.Tweening
                 t.apply(done ? 1 : Evaluate(t.ease, t.elapsed / t.duration));
                 if (!done) continue;
                 t.dead = true;
+                t.onComplete?.Invoke();
                 t.onKill?.Invoke();
             }
             all.RemoveAll(t => t.dead);
@@ -90,6 +91,12 @@ namespace DG.Tweening
         public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onKill = action;
+            return t;
+        }
+
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        {
+            t.onComplete = action;
             return t;
         }
     }
