@@ -49,8 +49,9 @@ public class GetItem_op_g3 : baseGuizi {
             item1.gameObject.SetActive(!GameInfoDataManager.GetInstance().GetGetItemState(GetItemName1));
         if (GetItemName2 != string.Empty)
             item2.gameObject.SetActive(!GameInfoDataManager.GetInstance().GetGetItemState(GetItemName2));
-        // Goes through the same path as a tap, including the inventory add and the saved state.
-        if (AotoGetItem1) {
+        // Goes through the same path as a tap, including the inventory add and the saved state,
+        // unless saved progress already hid the item.
+        if (AotoGetItem1 && item1.gameObject.activeSelf) {
             Click(item1);
         }
     }

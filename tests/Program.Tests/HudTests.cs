@@ -189,11 +189,14 @@ public class HudTests : WorldTest
     public void RebuildBag_FromSceneList_Level3KeepsLookButtons()
     {
         Level(3);
-        foreach (var item in new[] { "g3_hongfz", "zhi", "g3_lvfz" }) gameSceneManager.instance.getItem(item);
+        foreach (var item in new[] { "g3_hongfz", "zhi" }) gameSceneManager.instance.getItem(item);
+        gameSceneManager.instance.itemList.Add("g3_lvfz");
         uiManager.instance.updataItemList();
         uiManager.instance.updataItemList();
+        gameSceneManager.instance.getItem("g3_muban");
         Run(Open + Slot + "g3_lvfz/look\nwait 0.5");
-        Assert.Equal(new[] { "g3_hongfz", "zhi", "g3_lvfz" }, Slots());
+        Assert.Equal(new[] { "g3_hongfz", "zhi", "g3_lvfz", "g3_muban" }, Slots());
+        Assert.Equal(386f, ((RectTransform)Ui(Bag)).sizeDelta.y);
         Assert.Equal("zhi", Icon("zhi"));
         Assert.True(Shown(Bag + "/g3_hongfz/look"));
         Assert.NotNull(Panel("Event_g3_lvfz"));
@@ -212,15 +215,17 @@ public class HudTests : WorldTest
     }
 
     [Fact]
-    public void OlderHud_RebuildTwice_LeavesNoStaleSlots()
+    public void OlderHud_RebuildTwice_NoStaleSlots_CountFollowsTheList()
     {
         Level(1, "load game_old");
         HomeuiManager.instance.addItem("g1_wenjuhe");
-        HomeuiManager.instance.addItem("zhi");
+        gameSceneManager.instance.itemList.Add("zhi");
         HomeuiManager.instance.updataItemList();
         HomeuiManager.instance.updataItemList();
+        HomeuiManager.instance.addItem("L1_lazhu");
         Run("wait 0.1");
-        Assert.Equal(new[] { "g1_wenjuhe", "zhi" }, Slots());
+        Assert.Equal(new[] { "g1_wenjuhe", "zhi", "L1_lazhu" }, Slots());
+        Assert.Equal(292f, ((RectTransform)Ui(Bag)).sizeDelta.y);
     }
 
     [Fact]
@@ -236,10 +241,10 @@ public class HudTests : WorldTest
         Assert.Equal("zhi", PlayerPrefs.GetString("DontDestoryInventory"));
     }
 
-    [Fact]
-    public void BagSize_ScrollsFromFiveSlots()
+    [Theory, InlineData(""), InlineData("load game_old")]
+    public void BagSize_ScrollsFromFiveSlots(string hud)
     {
-        Level(1);
+        Level(1, hud);
         var scroll = Ui("itemRoot/root").GetComponent<ScrollRect>();
         var content = (RectTransform)Ui(Bag);
         foreach (var item in new[] { "a", "b", "c", "d" }) gameSceneManager.instance.getItem(item);

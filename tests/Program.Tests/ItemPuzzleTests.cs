@@ -110,6 +110,18 @@ public class ItemPuzzleTests : WorldTest
         Assert.Equal(1, Pref("GetItem_g3_muban"));
     }
 
+    [Theory, InlineData("GetItem_op"), InlineData("GetItem_op_g3")]
+    public void AutoPickUp_SkipsAnItemAlreadyTaken(string kind)
+    {
+        string get = Get(R + "get", kind, $"{kind}.itemCount=1 {kind}.GetItemName1=zhi {kind}.AotoGetItem1=true") + "wait 1.5";
+        Level(1);
+        Run(get);
+        Level(1);
+        Run(get);
+        Assert.Equal(new[] { "zhi" }, BagItems);
+        Assert.Equal("zhi", PlayerPrefs.GetString("Inventory_1"));
+    }
+
     [Theory]
     [InlineData("putItem_op", "g3_hong")]
     [InlineData("putItem_op_new", "L4_zhen")]
@@ -283,6 +295,16 @@ public class ItemPuzzleTests : WorldTest
         Run(CanGet() + "wait 0.1");
         Assert.False(Shown(R + "cg/itemRoot/1"));
         Assert.Equal(new[] { "g2_jinbi1" }, BagItems);
+    }
+
+    [Fact]
+    public void ItemNamedAsPartOfAListedOne_StaysInTheBag()
+    {
+        Level(5, "L5_suiTie");
+        Run(Puzzle("putItem_op").Replace("g3_hong", "L5_suiTie1") + CanGet().Replace("g2_jinbi", "L5_suiTie"));
+        Assert.DoesNotContain("Error", Use("L5_suiTie", R + "p/click") + Use("L5_suiTie", R + "cg/btn/1"));
+        Assert.False(Shown(R + "cg/itemRoot/1"));
+        Assert.Equal(new[] { "L5_suiTie" }, BagItems);
     }
 
     [Fact]
