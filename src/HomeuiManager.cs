@@ -7,13 +7,10 @@
  * chosen by the item name and GameManager.cur_level; those panels are tracked in the showOBJ
  * fields so only one stays open.
  */
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -78,48 +75,48 @@ public class HomeuiManager : MonoBehaviour
 		ArrayList DontDestoryInventoryItems = new ArrayList();
     private void Awake()
     {
-        HomeuiManager.instance = this;
-        this.isShowSetting = true;
-        this.itemCount = 0;
-        this.showTime = 0f;
+        instance = this;
+        isShowSetting = true;
+        itemCount = 0;
+        showTime = 0f;
         // Paths are relative to this object; Find returns null for a missing path, and the
         // AddOnEvent calls below then receive null.
-        this.root = base.transform.Find("mask/root");
-        this.root2 = base.transform.Find("mask/root2");
-        this.setting_btn = base.transform.Find("Button_setting");
-        this.btn_help = base.transform.Find("Button_help");
-        this.btn_home = base.transform.Find("mask/root/Button_home");
-        this.btn_dianzan = base.transform.Find("mask/root/Button_dianzan");
-        this.btn_moreGame = base.transform.Find("mask/root2/more_game");
-        this.Gold = base.transform.Find("mask/root/Button_Gold");
+        root = transform.Find("mask/root");
+        root2 = transform.Find("mask/root2");
+        setting_btn = transform.Find("Button_setting");
+        btn_help = transform.Find("Button_help");
+        btn_home = transform.Find("mask/root/Button_home");
+        btn_dianzan = transform.Find("mask/root/Button_dianzan");
+        btn_moreGame = transform.Find("mask/root2/more_game");
+        Gold = transform.Find("mask/root/Button_Gold");
         // Content object of the bag's ScrollRect; its parent.parent is the object that carries the
         // ScrollRect component.
-        this.itemRoot = base.transform.Find("itemRoot/root/Viewport/root");
-        this.itemRootShow = base.transform.Find("itemRoot");
-        this.huiquBtn = itemRootShow.Find("huiqu");
+        itemRoot = transform.Find("itemRoot/root/Viewport/root");
+        itemRootShow = transform.Find("itemRoot");
+        huiquBtn = itemRootShow.Find("huiqu");
         // Template for bag entries; it is expected to have "daoju" (the icon) and "Image_jihuo"
         // (the highlight) children.
-        this.itemClone = base.transform.Find("item");
-        this.addGoldRoot = base.transform.Find("mask/root/Button_Gold");
-        this.vedio_btn = base.transform.Find("Button_vedio/Button");
-        this.removeAD_btn = base.transform.Find("mask/root/Button_removeAD");
-        voice_btn = base.transform.Find("mask/root2/Button_voice");
-        shouHui_btn = base.transform.Find("mask/root/shouqi");
+        itemClone = transform.Find("item");
+        addGoldRoot = transform.Find("mask/root/Button_Gold");
+        vedio_btn = transform.Find("Button_vedio/Button");
+        removeAD_btn = transform.Find("mask/root/Button_removeAD");
+        voice_btn = transform.Find("mask/root2/Button_voice");
+        shouHui_btn = transform.Find("mask/root/shouqi");
         // Every button routes to Click, which tells them apart by comparing the clicked Transform
         // with these fields.
-        NewEventInterface.AddOnEvent(this.shouHui_btn, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.btn_help, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.btn_home, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.btn_dianzan, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.btn_moreGame, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.addGoldRoot, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.setting_btn, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.vedio_btn, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.removeAD_btn, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.voice_btn, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.beibao, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.openBeibao, new NewEventInterface.callBC(this.Click), "onClick");
-        NewEventInterface.AddOnEvent(this.huiquBtn, new NewEventInterface.callBC(this.Click), "onClick");
+        NewEventInterface.AddOnEvent(shouHui_btn, Click, "onClick");
+        NewEventInterface.AddOnEvent(btn_help, Click, "onClick");
+        NewEventInterface.AddOnEvent(btn_home, Click, "onClick");
+        NewEventInterface.AddOnEvent(btn_dianzan, Click, "onClick");
+        NewEventInterface.AddOnEvent(btn_moreGame, Click, "onClick");
+        NewEventInterface.AddOnEvent(addGoldRoot, Click, "onClick");
+        NewEventInterface.AddOnEvent(setting_btn, Click, "onClick");
+        NewEventInterface.AddOnEvent(vedio_btn, Click, "onClick");
+        NewEventInterface.AddOnEvent(removeAD_btn, Click, "onClick");
+        NewEventInterface.AddOnEvent(voice_btn, Click, "onClick");
+        NewEventInterface.AddOnEvent(beibao, Click, "onClick");
+        NewEventInterface.AddOnEvent(openBeibao, Click, "onClick");
+        NewEventInterface.AddOnEvent(huiquBtn, Click, "onClick");
 
     }
 
@@ -191,11 +188,11 @@ public class HomeuiManager : MonoBehaviour
     public void Click(Transform tr)
     {
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
-        if (tr == this.btn_help)
+        if (tr == btn_help)
         {
             GameManager.GetInstance().reqHelp();
         }
-        else if (tr == this.btn_home)
+        else if (tr == btn_home)
         {
             // Without an ad_script instance the home button does nothing, not even the level
             // change.
@@ -209,12 +206,12 @@ public class HomeuiManager : MonoBehaviour
             GameManager.cur_level = 122;
             Application.LoadLevelAsync("loading");
         }
-        else if (tr == this.btn_dianzan)
+        else if (tr == btn_dianzan)
         {
             showTime = 0;
             GameManager.GetInstance().goToPJ();
         }
-        else if (tr == this.btn_moreGame)
+        else if (tr == btn_moreGame)
         {
             GameManager.GetInstance().moGame();
         }
@@ -226,14 +223,14 @@ public class HomeuiManager : MonoBehaviour
         {
             showInventory();
         }
-        else if (tr == this.addGoldRoot)
+        else if (tr == addGoldRoot)
         {
             showTime = 0;
-            PanelManager.GetInstance().LoadOther("Prefabs/public/ADPanel", this.transform);
+            PanelManager.GetInstance().LoadOther("Prefabs/public/ADPanel", transform);
         }
         else if (tr == voice_btn)
         {
-            PanelManager.GetInstance().LoadOther("Prefabs/public/voicePanel", this.transform);
+            PanelManager.GetInstance().LoadOther("Prefabs/public/voicePanel", transform);
         }
         else if (tr == setting_btn)
         {
@@ -243,9 +240,9 @@ public class HomeuiManager : MonoBehaviour
             isShowSetting = true;
             showTime = 0;
         }
-        else if (tr == this.vedio_btn)
+        else if (tr == vedio_btn)
         {
-            PanelManager.GetInstance().LoadOther("Prefabs/public/ADPanel", this.transform);
+            PanelManager.GetInstance().LoadOther("Prefabs/public/ADPanel", transform);
         }
         else if (tr == shouHui_btn)
         {
@@ -261,41 +258,41 @@ public class HomeuiManager : MonoBehaviour
     public void initAddItem(string itemName)
     {
         gameSceneManager.instance.itemList.Add(itemName);
-        Transform transform = UnityEngine.Object.Instantiate<Transform>(this.itemClone);
-        transform.SetParent(this.itemRoot, false);
-        transform.gameObject.SetActive(true);
-        object obj = UnityEngine.Resources.Load("item/" + itemName, typeof(Sprite)) as Sprite;
-        if (obj == null)
+        Transform tnew = Instantiate(itemClone);
+        tnew.SetParent(itemRoot, false);
+        tnew.gameObject.SetActive(true);
+        Sprite sprite = Resources.Load("item/" + itemName, typeof(Sprite)) as Sprite;
+        if (sprite == null)
         {
             print("没有找到资源,已经加载默认图标，请检查！！！" + itemName);
-            obj = (UnityEngine.Resources.Load("default", typeof(Sprite)) as Sprite);
+            sprite = Resources.Load("default", typeof(Sprite)) as Sprite;
         }
         itemCount++;
         // The entry is named after the item so deleItem can Find it and selectItem can dispatch on
         // the name.
-        transform.name = itemName;
-        GameObject gameObject = transform.Find("daoju").gameObject;
-        gameObject.GetComponent<Image>().sprite = (Sprite)obj;
-        NewEventInterface.AddOnEvent(transform, new NewEventInterface.callBC(selectItem), "ButtononClick");
-        gameObject.SetActive(true);
+        tnew.name = itemName;
+        GameObject daoju = tnew.Find("daoju").gameObject;
+        daoju.GetComponent<Image>().sprite = sprite;
+        NewEventInterface.AddOnEvent(tnew, selectItem, "ButtononClick");
+        daoju.SetActive(true);
         // Scrolling is enabled only when there are 5 or more entries; with 4 the list fits and
         // scrolling is turned off.
         if (itemRoot.childCount < 5)
         {
-            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
+            itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
         }
         else
         {
-            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
+            itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
         }
         // Example: after the third item itemCount is 3, so the content height is 94 * 3 + 10 =
         // 292.
-        this.itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * itemCount + 10);
+        itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * itemCount + 10);
     }
 
     public void addItem(string itemName)
     {
-        this.initAddItem(itemName);
+        initAddItem(itemName);
     }
 
     /// <summary>
@@ -303,17 +300,17 @@ public class HomeuiManager : MonoBehaviour
     /// the item.
     /// </summary>
     public	void deleItem(string itemName) {
-		this.itemCount--;
+		itemCount--;
 		// The && short-circuits, so the keep-across-loads store is tried only when the regular
 		// inventory store returns false; the message is logged only when both return false.
 		if (!GameInfoDataManager.GetInstance().useInventory (itemName) && !GameInfoDataManager.GetInstance ().useDontDestoryInventory (itemName)) {
 			print ("存储数据里没有找到该道具！！！");
 		}
 		//To delete the item image in homeUI
-		UnityEngine.Object.DestroyObject(this.itemRoot.Find(itemName).gameObject);
-		if (this.itemCount < 5)
+		DestroyObject(itemRoot.Find(itemName).gameObject);
+		if (itemCount < 5)
 		{
-			this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
+			itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
 
 			// With fewer than 5 entries scrolling is off, so the content is put back to y 0
 			// instead of staying scrolled.
@@ -321,9 +318,9 @@ public class HomeuiManager : MonoBehaviour
 		}
 		else
 		{
-			this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
+			itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
 		}
-		this.itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * itemCount + 10);
+		itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * itemCount + 10);
 	}
 
     /// <summary>
@@ -331,7 +328,7 @@ public class HomeuiManager : MonoBehaviour
     /// </summary>
     public void updataItemList()
     {
-        this.intItemList();
+        intItemList();
     }
 
     /// <summary>
@@ -340,30 +337,30 @@ public class HomeuiManager : MonoBehaviour
     /// </summary>
     public void initItemRoot(int item_count)
     {
-        this.itemCount = item_count;
+        itemCount = item_count;
         for (int i = itemRoot.childCount - 1; i >= 0; i--)
         {
             Transform child = itemRoot.GetChild(i);
             child.SetParent(null, false);
-            UnityEngine.Object.Destroy(child.gameObject);
+            Destroy(child.gameObject);
         }
         // Same threshold as initAddItem, but tested on the requested count rather than the current
         // children.
         if (item_count < 5)
         {
-            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
+            itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
         }
         else
         {
-            this.itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
+            itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = true;
         }
         for (int i = 0; i < item_count; i++)
         {
-            Transform transform = UnityEngine.Object.Instantiate<Transform>(this.itemClone);
-            transform.SetParent(this.itemRoot, false);
-            transform.gameObject.SetActive(true);
+            Transform tnew = Instantiate(itemClone);
+            tnew.SetParent(itemRoot, false);
+            tnew.gameObject.SetActive(true);
         }
-        this.itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * item_count + 10);
+        itemRoot.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 94 * item_count + 10);
     }
 
     /// <summary>
@@ -371,10 +368,10 @@ public class HomeuiManager : MonoBehaviour
     /// </summary>
     public void clearSeleObj(GameObject go)
     {
-        int childCount = this.itemRoot.childCount;
+        int childCount = itemRoot.childCount;
         for (int i = 0; i < childCount; i++)
         {
-            this.itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
+            itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
         }
     }
 
@@ -385,11 +382,11 @@ public class HomeuiManager : MonoBehaviour
     private void intItemList()
     {
         List<string> itemList = gameSceneManager.instance.itemList;
-        this.initItemRoot(itemList.Count);
+        initItemRoot(itemList.Count);
         for (int i = 0; i < itemList.Count; i++)
         {
-            object obj = Resources.Load("item/" + itemList[i], typeof(Sprite)) as Sprite;
-            if (obj == null)
+            Sprite sprite = Resources.Load("item/" + itemList[i], typeof(Sprite)) as Sprite;
+            if (sprite == null)
             {
                 print(itemList[i]);
                 print("没有找到资源");
@@ -397,11 +394,11 @@ public class HomeuiManager : MonoBehaviour
                 // template's default name and no handler.
                 return;
             }
-            this.itemRoot.GetChild(i).name = itemList[i];
-            GameObject gameObject = this.itemRoot.GetChild(i).Find("daoju").gameObject;
-            gameObject.GetComponent<Image>().sprite = (Sprite)obj;
-            NewEventInterface.AddOnEvent(this.itemRoot.GetChild(i), new NewEventInterface.callBC(selectItem), "ButtononClick");
-            gameObject.SetActive(true);
+            itemRoot.GetChild(i).name = itemList[i];
+            GameObject daoju = itemRoot.GetChild(i).Find("daoju").gameObject;
+            daoju.GetComponent<Image>().sprite = sprite;
+            NewEventInterface.AddOnEvent(itemRoot.GetChild(i), selectItem, "ButtononClick");
+            daoju.SetActive(true);
         }
     }
 
@@ -412,10 +409,10 @@ public class HomeuiManager : MonoBehaviour
     public void selectItem(Transform tr)
     {
         audioManager.GetInstance().PlaySoundEffect("music/lookItem");
-        int childCount = this.itemRoot.childCount;
+        int childCount = itemRoot.childCount;
         for (int i = 0; i < childCount; i++)
         {
-            this.itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
+            itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
         }
         if (tr != null)
         {
@@ -430,7 +427,7 @@ public class HomeuiManager : MonoBehaviour
             }
         }
         gameSceneManager.instance.onSelectItem(tr.gameObject);
-        this.hasEvent(tr.name);
+        hasEvent(tr.name);
     }
 
     /// <summary>
@@ -455,18 +452,15 @@ public class HomeuiManager : MonoBehaviour
         }
         // The flight uses a clone; the original scene object is left untouched for the caller to
         // handle.
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(item.gameObject, item.position, item.rotation, item.parent);
-        item = gameObject.transform;
+        GameObject obj = Instantiate(item.gameObject, item.position, item.rotation, item.parent);
+        item = obj.transform;
         // Reparented with worldPositionStays true so the clone starts where the item was on
         // screen, then it tweens to the HUD origin while growing to scale 2.
-        item.SetParent(base.transform, true);
+        item.SetParent(transform, true);
         item.gameObject.SetActive(true);
-        item.DOLocalMove(new Vector3(0f, 0f, 0f), 0.5f, false);
+        item.DOLocalMove(new Vector3(0f, 0f, 0f), 0.5f);
         // When the grow tween ends, the second stage starts with the same clone and name.
-        item.DOScale(2f, 0.5f).OnKill(delegate
-        {
-            this.onOver1(item, itemName);
-        });
+        item.DOScale(2f, 0.5f).OnKill(() => onOver1(item, itemName));
     }
 
     /// <summary>
@@ -475,27 +469,24 @@ public class HomeuiManager : MonoBehaviour
     /// </summary>
     private void onOver1(Transform item, string itemName)
     {
-        item.DOScale(0f, 0.5f).OnKill(delegate
-        {
-            this.onOver2(item, itemName);
-        });
-        if (this.itemRootShow.gameObject.activeSelf == true)
+        item.DOScale(0f, 0.5f).OnKill(() => onOver2(item, itemName));
+        if (itemRootShow.gameObject.activeSelf == true)
         {
             // With the bar open the clone aims at the next slot: y = 100 - (itemCount - 1) * 100,
             // so 1 entry gives 100 and 3 give -100; from 4 entries on it aims at y -163.
             if (itemCount < 4)
             {
-                item.DOLocalMove(new Vector3(this.beibao.transform.localPosition.x, 100 - ((itemCount - 1) * 100), 0f), 0.5f, false);
+                item.DOLocalMove(new Vector3(beibao.transform.localPosition.x, 100 - (itemCount - 1) * 100, 0f), 0.5f);
             }
             else
             {
-                item.DOLocalMove(new Vector3(this.beibao.transform.localPosition.x, -163, 0), 0.5f, false);
+                item.DOLocalMove(new Vector3(beibao.transform.localPosition.x, -163, 0), 0.5f);
             }
         }
         else
         {
             // With the bar closed the clone flies to the bag toggle button.
-            item.DOLocalMove(this.beibao.transform.localPosition, 0.5f, false);
+            item.DOLocalMove(beibao.transform.localPosition, 0.5f);
         }
     }
 
@@ -507,7 +498,7 @@ public class HomeuiManager : MonoBehaviour
     {
         item.gameObject.SetActive(false);
         gameSceneManager.instance.getItem(itemName);
-        UnityEngine.Object.DestroyObject(item.gameObject);
+        DestroyObject(item.gameObject);
     }
 
 	/// <summary>
@@ -517,12 +508,12 @@ public class HomeuiManager : MonoBehaviour
 	private void hasEvent (string name)
 	{
 		if (name.Contains ("zhi")) {
-			this.closePanel (this.zhiOBJ);
+			closePanel (zhiOBJ);
 			// A panel that already exists and is active is reused, so selecting the item again
 			// re-shows it instead of loading a second copy.
-			if (this.zhiOBJ == null || !this.zhiOBJ.gameObject.activeSelf)
+			if (zhiOBJ == null || !zhiOBJ.gameObject.activeSelf)
 			{
-                this.zhiOBJ = (PanelManager.GetInstance().Load(string.Empty, "Event_zhi") as GameObject);
+                zhiOBJ = PanelManager.GetInstance().Load(string.Empty, "Event_zhi") as GameObject;
 			}
 			zhiOBJ.SendMessage ("show");
 		}
@@ -544,59 +535,57 @@ public class HomeuiManager : MonoBehaviour
 		case 6:
 			doScene6Event (name);
 			break;
-        default:
-            break;
         }
 	}
 		
 	/// <summary>
 	/// Calls gameSceneManager.lastPanel(false) once for each tracked panel that exists, is active
-	/// and is not selfobj; the bool cast is Unity's existence check, so destroyed panels are
+	/// and is not selfobj; the bool test is Unity's existence check, so destroyed panels are
 	/// skipped.
 	/// </summary>
 	private void closePanel(GameObject selfobj)
 	{
-        if ((bool)this.zhiOBJ && this.zhiOBJ.gameObject.activeSelf && selfobj != zhiOBJ)
+        if (zhiOBJ && zhiOBJ.gameObject.activeSelf && selfobj != zhiOBJ)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ1 && this.showOBJ1.gameObject.activeSelf && selfobj != showOBJ1)
+        if (showOBJ1 && showOBJ1.gameObject.activeSelf && selfobj != showOBJ1)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ2 && this.showOBJ2.gameObject.activeSelf && selfobj != showOBJ2)
+        if (showOBJ2 && showOBJ2.gameObject.activeSelf && selfobj != showOBJ2)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ3 && this.showOBJ3.gameObject.activeSelf && selfobj != showOBJ3)
+        if (showOBJ3 && showOBJ3.gameObject.activeSelf && selfobj != showOBJ3)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ4 && this.showOBJ4.gameObject.activeSelf && selfobj != showOBJ4)
+        if (showOBJ4 && showOBJ4.gameObject.activeSelf && selfobj != showOBJ4)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ5 && this.showOBJ5.gameObject.activeSelf && selfobj != showOBJ5)
+        if (showOBJ5 && showOBJ5.gameObject.activeSelf && selfobj != showOBJ5)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ6 && this.showOBJ6.gameObject.activeSelf && selfobj != showOBJ6)
+        if (showOBJ6 && showOBJ6.gameObject.activeSelf && selfobj != showOBJ6)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ7 && this.showOBJ7.gameObject.activeSelf && selfobj != showOBJ7)
+        if (showOBJ7 && showOBJ7.gameObject.activeSelf && selfobj != showOBJ7)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ8 && this.showOBJ8.gameObject.activeSelf && selfobj != showOBJ8)
+        if (showOBJ8 && showOBJ8.gameObject.activeSelf && selfobj != showOBJ8)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ9 && this.showOBJ9.gameObject.activeSelf && selfobj != showOBJ9)
+        if (showOBJ9 && showOBJ9.gameObject.activeSelf && selfobj != showOBJ9)
         {
             gameSceneManager.instance.lastPanel(false);
         }
-        if ((bool)this.showOBJ10 && this.showOBJ10.gameObject.activeSelf && selfobj != showOBJ10)
+        if (showOBJ10 && showOBJ10.gameObject.activeSelf && selfobj != showOBJ10)
         {
             gameSceneManager.instance.lastPanel(false);
         }
@@ -610,18 +599,18 @@ public class HomeuiManager : MonoBehaviour
     {
         if (name == "L1_lazhu")
         {
-            this.closePanel(this.showOBJ1);
-            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            closePanel(showOBJ1);
+            if (showOBJ1 == null || !showOBJ1.gameObject.activeSelf)
             {
-                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_lazhu") as GameObject);
+                showOBJ1 = gameSceneManager.instance.showPanel("Event_lazhu");
             }
         }
         else if (name == "L1_baise")
         {
-            this.closePanel(this.showOBJ2);
-            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            closePanel(showOBJ2);
+            if (showOBJ2 == null || !showOBJ2.gameObject.activeSelf)
             {
-                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_baise") as GameObject);
+                showOBJ2 = gameSceneManager.instance.showPanel("Event_baise");
             }
         }
     }
@@ -633,26 +622,26 @@ public class HomeuiManager : MonoBehaviour
     {
         if (name == "L4_lazhu")
         {
-            this.closePanel(this.showOBJ1);
-            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            closePanel(showOBJ1);
+            if (showOBJ1 == null || !showOBJ1.gameObject.activeSelf)
             {
-                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_lazhu") as GameObject);
+                showOBJ1 = gameSceneManager.instance.showPanel("Event_lazhu");
             }
         }
         else if (name == "L4_kongKFH")
         {
-            this.closePanel(this.showOBJ2);
-            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            closePanel(showOBJ2);
+            if (showOBJ2 == null || !showOBJ2.gameObject.activeSelf)
             {
-                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_kongKFH") as GameObject);
+                showOBJ2 = gameSceneManager.instance.showPanel("Event_kongKFH");
             }
         }
         else if (name == "L4_zhen")
         {
-            this.closePanel(this.showOBJ3);
-            if (this.showOBJ3 == null || !this.showOBJ3.gameObject.activeSelf)
+            closePanel(showOBJ3);
+            if (showOBJ3 == null || !showOBJ3.gameObject.activeSelf)
             {
-                this.showOBJ3 = (gameSceneManager.instance.showPanel("Event_zhen") as GameObject);
+                showOBJ3 = gameSceneManager.instance.showPanel("Event_zhen");
             }
         }
     }
@@ -664,18 +653,18 @@ public class HomeuiManager : MonoBehaviour
     {
         if (name == "L2_fangka")
         {
-            this.closePanel(this.showOBJ1);
-            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            closePanel(showOBJ1);
+            if (showOBJ1 == null || !showOBJ1.gameObject.activeSelf)
             {
-                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_shoubiao") as GameObject);
+                showOBJ1 = gameSceneManager.instance.showPanel("Event_shoubiao");
             }
         }
         else if (name == "L2_xiangji")
         {
-            this.closePanel(this.showOBJ2);
-            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            closePanel(showOBJ2);
+            if (showOBJ2 == null || !showOBJ2.gameObject.activeSelf)
             {
-                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_xiangji") as GameObject);
+                showOBJ2 = gameSceneManager.instance.showPanel("Event_xiangji");
             }
         }
     }
@@ -688,10 +677,10 @@ public class HomeuiManager : MonoBehaviour
     {
         if (name.Contains("L5_suiTie"))
         {
-            this.closePanel(this.showOBJ1);
-            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            closePanel(showOBJ1);
+            if (showOBJ1 == null || !showOBJ1.gameObject.activeSelf)
             {
-                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_tieSui") as GameObject);
+                showOBJ1 = gameSceneManager.instance.showPanel("Event_tieSui");
             }
             showOBJ1.SendMessage("show");
         }
@@ -704,18 +693,18 @@ public class HomeuiManager : MonoBehaviour
     {
         if (name == "L6_suipian")
         {
-            this.closePanel(this.showOBJ1);
-            if (this.showOBJ1 == null || !this.showOBJ1.gameObject.activeSelf)
+            closePanel(showOBJ1);
+            if (showOBJ1 == null || !showOBJ1.gameObject.activeSelf)
             {
-                this.showOBJ1 = (gameSceneManager.instance.showPanel("Event_suizhi") as GameObject);
+                showOBJ1 = gameSceneManager.instance.showPanel("Event_suizhi");
             }
         }
         else if (name == "L6_dianhuahaoma")
         {
-            this.closePanel(this.showOBJ2);
-            if (this.showOBJ2 == null || !this.showOBJ2.gameObject.activeSelf)
+            closePanel(showOBJ2);
+            if (showOBJ2 == null || !showOBJ2.gameObject.activeSelf)
             {
-                this.showOBJ2 = (gameSceneManager.instance.showPanel("Event_dianhuahaoma") as GameObject);
+                showOBJ2 = gameSceneManager.instance.showPanel("Event_dianhuahaoma");
             }
         }
     }
