@@ -39,8 +39,8 @@ public class PJPanel : MonoBehaviour
     public void Click(GameObject go)
     {
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
-        var name = go.transform;
-        if (name == pj_btn)
+        Transform tr = go.transform;
+        if (tr == pj_btn)
         {
             GameManager.GetInstance().goToPJ();
         }

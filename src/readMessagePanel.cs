@@ -75,11 +75,11 @@ public class readMessagePanel : MonoBehaviour {
     /// blinks every half second; a tween killed with the panel restarts nothing.
     /// </summary>
     private void showTextNext() {
-        nextText.DOText(string.Empty, 0.5f, true, ScrambleMode.None, null).OnComplete(showTextNext1);
+        nextText.DOText(string.Empty, 0.5f).OnComplete(showTextNext1);
     }
 
     private void showTextNext1() {
-        nextText.DOText(">>>", 0.5f, true, ScrambleMode.None, null).OnComplete(showTextNext);
+        nextText.DOText(">>>", 0.5f).OnComplete(showTextNext);
     }
 
     private void changeImage(Transform tr, string index) {
@@ -137,7 +137,7 @@ public class readMessagePanel : MonoBehaviour {
         float speed = desp * this.speed;
         talkText.text = string.Empty;
         // The next button appears only after the line has finished typing.
-        talkText.DOText(texts[1], speed, true, ScrambleMode.None, null).OnKill(showNextButton);
+        talkText.DOText(texts[1], speed).OnKill(showNextButton);
     }
 
     private void showNextButton() {
@@ -150,12 +150,12 @@ public class readMessagePanel : MonoBehaviour {
 
     public void Click(GameObject go) {
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
-        var name = go.transform;
-        if (name == return_btn)
+        Transform tr = go.transform;
+        if (tr == return_btn)
         {
             PanelManager.GetInstance().lastPanel(false);
         }
-        else if (name == nextBtn) {
+        else if (tr == nextBtn) {
             // Hiding the button first keeps a click from advancing again while the next line
             // types.
             nextBtn.gameObject.SetActive(false);
@@ -171,7 +171,7 @@ public class readMessagePanel : MonoBehaviour {
             }
             showTalkText();
         }
-        else if (name == passBtn) {
+        else if (tr == passBtn) {
             passBtn.gameObject.SetActive(false);
             avatar.DOLocalMoveX(-1000f, 0.5f);
             other.DOLocalMoveX(1000f, 0.5f);

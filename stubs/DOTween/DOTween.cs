@@ -13,8 +13,6 @@ namespace DG.Tweening
 
     public enum RotateMode { Fast }
 
-    public enum ScrambleMode { None }
-
     public class Tween
     {
         internal Object target;
@@ -117,7 +115,7 @@ namespace DG.Tweening
             return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return TweenManager.Add(target, duration, () => { var a = target.localPosition; return p => target.localPosition = V(a, endValue, p); });
         }
@@ -170,7 +168,7 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOText(this Text target, string endValue, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
+        public static Tweener DOText(this Text target, string endValue, float duration)
         {
             return TweenManager.Add(target, duration, () => p =>
                 target.text = endValue.Substring(0, Math.Clamp((int)Math.Round(endValue.Length * p), 0, endValue.Length)));
