@@ -7,7 +7,7 @@ public class OverScene_g6 : MonoBehaviour {
     /// inactive objects.
     /// </summary>
     void Awake() {
-        GameObject go = PanelManager.GetInstance().LoadOther("Prefabs/public/PJPanel", GameObject.Find("Canvas_scene/PanelRoot").transform) as GameObject;
+        PanelManager.GetInstance().LoadOther("Prefabs/public/PJPanel", GameObject.Find("Canvas_scene/PanelRoot").transform);
     }
 
 }

@@ -39,7 +39,6 @@ public class homePanel : MonoBehaviour {
         //去除关数修改的错误
         if (GameManager.GetInstance().GetIsPassOver() != 0)
         {
-            int currentLevel = PlayerPrefs.GetInt("curLevel", 1);
             PlayerPrefs.SetInt("IsPassOver", 0);
         }
 

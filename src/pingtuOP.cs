@@ -211,7 +211,7 @@ public class pingtuOP : baseGuizi
     /// </summary>
     public void Click(Transform tr)
     {
-        GameObject go = tr.gameObject; ;
+        GameObject go = tr.gameObject;
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
         if (seleOBJ == go)
         {

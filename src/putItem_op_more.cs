@@ -138,7 +138,7 @@ public class putItem_op_more : baseGuizi {
     /// Finishes the hotspot without an item: no sound, nothing consumed and no put-item state
     /// change.
     /// </summary>
-    void over(int ID, System.Object obj) {
+    void over(int ID, object obj) {
         onOpen();
         isOver = true;
 

@@ -44,13 +44,9 @@ public class shopPanel : MonoBehaviour
         EventInterface.AddOnEvent(btn3.gameObject, gameObject, "onClick", "onClick");
         EventInterface.AddOnEvent(close_btn1.gameObject, gameObject, "onClick", "onClick");
 
-        string price1 = string.Empty;
-        string price2 = string.Empty;
-        string price3 = string.Empty;
-
-        priceText1.text = price2;
-        priceText2.text = price1;
-        priceText3.text = price3;
+        priceText1.text = string.Empty;
+        priceText2.text = string.Empty;
+        priceText3.text = string.Empty;
 
         detil1.text = otherInfo.getInfo(2);
         detil2.text = otherInfo.getInfo(3);
@@ -63,7 +59,6 @@ public class shopPanel : MonoBehaviour
         {
             return;
         }
-        Transform tr = go.transform;
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
 
         isClick = true;
