@@ -8,7 +8,7 @@ public static class langChange {
     /// 功能 根据多语言获取描述文字
     /// </summary>
     /// <returns></returns>
-    public static string text1() {
+    public static string GetPassLastLevelText() {
         // The language is read on every call, so nothing is cached. Chinese and ChineseSimplified
         // share the simplified text, and any unlisted language gets English.
         switch (Application.systemLanguage)
@@ -31,9 +31,9 @@ public static class langChange {
         }
     }
 
-    public static string text2()
+    public static string GetUnlockInAdvanceText()
     {
-        // Same language mapping as text1.
+        // Same language mapping as GetPassLastLevelText.
         switch (Application.systemLanguage)
         {
             case SystemLanguage.ChineseSimplified:

@@ -91,8 +91,8 @@ public class putItem_op_canGet : baseGuizi {
     private bool canUseItem()
     {
 
-        Transform PanelChoosePeople = PanelManager.GetInstance().GetPanel(checkTrans1);
-        if (getbool(PanelChoosePeople, checkbool1))
+        Transform panel = PanelManager.GetInstance().GetPanel(checkTrans1);
+        if (getbool(panel, checkbool1))
         {
             return false;
         }

@@ -47,8 +47,8 @@ public class putItem_op_new : baseGuizi {
     /// </summary>
     /// <returns></returns>
     bool canUseItem() {
-        Transform anaParCam = PanelManager.GetInstance().GetPanel(checkTrans1);
-        if (getbool(anaParCam, checkbool1)) {
+        Transform panel = PanelManager.GetInstance().GetPanel(checkTrans1);
+        if (getbool(panel, checkbool1)) {
             return false;
         }
 

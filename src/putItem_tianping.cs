@@ -223,8 +223,8 @@ public class putItem_tianping : baseGuizi {
     /// </summary>
     /// <returns></returns>
     bool canUseItem() {
-        Transform anaParCam = PanelManager.GetInstance().GetPanel(checkTrans1);
-        if (getbool(anaParCam, checkbool1)) {
+        Transform panel = PanelManager.GetInstance().GetPanel(checkTrans1);
+        if (getbool(panel, checkbool1)) {
             return false;
         }
 

@@ -136,7 +136,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
             LangChange());
     }
 
-    static string LangChange() => string.Join("|", langChange.text1(), langChange.text2(), langChange.GetEachTipsText(),
+    static string LangChange() => string.Join("|", langChange.GetPassLastLevelText(), langChange.GetUnlockInAdvanceText(), langChange.GetEachTipsText(),
         langChange.PJToGetCoins(), langChange.GetFreeGoldPJText(), langChange.GetstoreDetil1(), langChange.GetstoreDetil2(),
         langChange.GetstoreDetil3());
 
