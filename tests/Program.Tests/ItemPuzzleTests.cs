@@ -75,7 +75,7 @@ public class ItemPuzzleTests : WorldTest
     static int Pref(string key) => PlayerPrefs.GetInt(key, 0);
 
     [Fact]
-    public void Job29_GetItemOp_TakesItemsSavesThemAndFinishes()
+    public void GetItemOp_TakesItemsSavesThemAndFinishes()
     {
         Level(1, "g2_jinbi4");
         Run(Get(R + "get", "GetItem_op", "GetItem_op.itemCount=2 GetItem_op.GetItemName1=g2_jinbi1 GetItem_op.GetItemName2=g2_jinbi2 " +
@@ -98,7 +98,7 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job29_GetItemOpG3_GivesItemAndClosesItsPanel()
+    public void GetItemOpG3_GivesItemAndClosesItsPanel()
     {
         Level(3);
         gameSceneManager.instance.showPanel("Event_g3_fazhan");
@@ -127,7 +127,7 @@ public class ItemPuzzleTests : WorldTest
     [InlineData("putItem_op_new", "L4_zhen")]
     [InlineData("putItem_op_more", "L1_lazhu")]
     [InlineData("game3_putItem_op", "g3_lv")]
-    public void Job30_PutPuzzles_RightItemOpensAndIsSaved(string kind, string item)
+    public void PutPuzzles_RightItemOpensAndIsSaved(string kind, string item)
     {
         Level(1, item, "g2_jinbi1");
         Run(Puzzle(kind));
@@ -140,7 +140,7 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job31_CanGet_SlotsInOrderOpen_TapTakesBack()
+    public void CanGet_SlotsInOrderOpen_TapTakesBack()
     {
         Level(2, "g2_jinbi1", "g2_jinbi2");
         Run(CanGet());
@@ -157,7 +157,7 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job32_Tianping_TipsByWeightAndOpensWhenLevel()
+    public void Tianping_TipsByWeightAndOpensWhenLevel()
     {
         Level(2, "g2_jinbi1", "g2_jinbi3", "g2_jinbi4");
         Run(Tianping());
@@ -179,7 +179,7 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job33_EventSui_OlderHud_FragmentsGiveTheKey()
+    public void EventSui_OlderHud_FragmentsGiveTheKey()
     {
         OldHud(5, "L5_suiTie1,L5_suiTie2");
         Run($"click {Bag}L5_suiTie1\nwait 0.5");
@@ -194,7 +194,7 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job34_BoxG5_OpensWithTheRightItemAndKeepsIt()
+    public void BoxG5_OpensWithTheRightItemAndKeepsIt()
     {
         Level(5, "g5_wyj");
         Run(Puzzle("open_guizi_g5"));
@@ -204,7 +204,7 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job34_Playani_OpensAfterItsTime()
+    public void Playani_OpensAfterItsTime()
     {
         Level(1);
         var output = Run($"new {R}ani playani playani.time=2 playani.hasVoide=true playani.voideName=btnCommon playani.完成后是否隐藏自己=true " +
@@ -217,7 +217,7 @@ public class ItemPuzzleTests : WorldTest
     }
 
     [Fact]
-    public void Job35_Completion_HidesShowsOveredAndRestoresSavedStates()
+    public void Completion_HidesShowsOveredAndRestoresSavedStates()
     {
         const string box = "new " + R + "box Event_guiziContl Image\nnew " + R + "box/return Image Button\n" +
             "new " + R + "box/root/cat/click Image\n" +

@@ -28,7 +28,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
         Environment.SetEnvironmentVariable("UNITY_URL_MAP", "http://203.0.113.10/=file://" + folder + "/");
 
     [Fact]
-    public void Job36_DialogueTypesEachLineThenCloses()
+    public void DialogueTypesEachLineThenCloses()
     {
         Run("load game1\nwait 1\nnew Canvas_scene/talker talkWithID talkWithID.talkID=1\nwait 2.5");
         Assert.Equal("Where am I? The door is locked.", Text(Talk + "info/Text"));
@@ -88,7 +88,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
     [InlineData("goto", true)]
     [InlineData("jujue", false)]
     [InlineData("close", false)]
-    public void Job37_RatingPromptButtonsClose(string button, bool rates)
+    public void RatingPromptButtonsClose(string button, bool rates)
     {
         Run("load game6\nwait 1\nnew Canvas_scene/over OverScene_g6\nwait 1");
         const string bg = "Canvas_scene/PanelRoot/PJPanel/root/bg/";
@@ -101,7 +101,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
     }
 
     [Fact]
-    public void Job38_NoNetworkPanelTextsAndLeave()
+    public void NoNetworkPanelTextsAndLeave()
     {
         UrlMap(Path.Combine(Host.RootPath, "stubs", "missing"));
         Run("load home\nwait 1.2\nclick Canvas/homePanel/root/MoreGame_btn\nwait 1");
@@ -113,7 +113,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
     }
 
     [Fact]
-    public void Job39_ClickEffectUnderThePointerOneAtATime()
+    public void ClickEffectUnderThePointerOneAtATime()
     {
         Run("load game1\nwait 1");
         Find("Canvas_scene/bg").localPosition = new Vector3(30, 40, 0);
@@ -124,7 +124,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
     }
 
     [Fact]
-    public void Job40_TextsFromTheSheets()
+    public void TextsFromTheSheets()
     {
         Run("load home\nwait 1");
         Assert.Equal("Go", otherInfo.getInfo(13));
@@ -168,7 +168,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
     }
 
     [Fact]
-    public void Job41_AdsInterstitialAtHomeBannerHiddenOnTheWayHome()
+    public void AdsInterstitialAtHomeBannerHiddenOnTheWayHome()
     {
         Assert.Contains("ads: request interstitial", Run("load home\nwait 1"));
         var ads = ad_script.instance;
@@ -180,7 +180,7 @@ new Canvas/moreGamePanel_old moreGamePanel_old";
     }
 
     [Fact]
-    public void Job42_OldMoreGamesListAndPanel()
+    public void OldMoreGamesListAndPanel()
     {
         bool? ok = null;
         MoreGameManager_Old.EventHandler cb = v => ok = v;
