@@ -22,7 +22,7 @@ public class readMessagePanel : MonoBehaviour {
     private Text pbaiText;
     public static readMessagePanel instance;
     public delegate void talkOverCallback();
-    private int taskIndex;
+    private int talkIndex;
     private ArrayList talkList;
     private bool isAvatarTalk;
     private bool isOtherTalk;
@@ -106,7 +106,7 @@ public class readMessagePanel : MonoBehaviour {
     /// slides in to x=396 unless it is already in.
     /// </summary>
     private void showTalkText() {
-        string talk = (string)talkList[taskIndex];
+        string talk = (string)talkList[talkIndex];
         string[] texts = talk.Split('|');
         if (int.Parse(texts[0]) == 3) {
             pbjRoot.gameObject.SetActive(false);
@@ -159,11 +159,11 @@ public class readMessagePanel : MonoBehaviour {
             // Hiding the button first keeps a click from advancing again while the next line
             // types.
             nextBtn.gameObject.SetActive(false);
-            taskIndex++;
+            talkIndex++;
             talkText.text = string.Empty;
             // After the last line, both portraits slide out and the bubble fades before close
             // runs.
-            if (taskIndex == talkList.Count) {
+            if (talkIndex == talkList.Count) {
                 avatar.DOLocalMoveX(-1000f, 0.5f);
                 other.DOLocalMoveX(1000f, 0.5f);
                 talkImage.DOColor(new Color(1, 1, 1, 0), 0.3f).SetEase(Ease.Linear).OnKill(close); 
